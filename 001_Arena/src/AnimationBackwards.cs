@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays this object's default clip in reverse.
+/// </summary>
+public class AnimationBackwards : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+        // A negative speed runs the clip from its end toward its start.
+        animation[animation.clip.name].speed = -1;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

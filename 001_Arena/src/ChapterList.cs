@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChapterList : MonoBehaviour 
+{
+	/// <summary>
+	/// Nothing here checks that chapter Numbers are unique or sorted.
+	/// </summary>
+	public Chapter[] Chapters;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty host that code can use to run coroutines on.
+/// </summary>
+public class CoroutineObject : MonoBehaviour {}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class DeactivateOnCollision : MonoBehaviour {
+
+	void OnCollisionEnter (Collision c) {
+        // The collider that was hit is expected to sit on a child of the ball, so the
+        // BallController is looked up on the parent.
+        BallController ball = c.transform.parent.GetComponent<BallController>();
+        if (ball != null) {
+            ball.DeactivatePhysics();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum KutonState {
+    Idle,
+    Slapping,
+    Killing,
+    Attacking,
+    Invulnerable,
+    Vulnerable,
+    Hit,
+    LostLife
+}

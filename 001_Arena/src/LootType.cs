@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum LootType {
+    Stars,
+    Heart
+}
+
+public delegate void LootStarCollectedEvent(LootStar star);

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MenuDirection {
+    left,
+    right,
+    up,
+    down,
+    click
+}

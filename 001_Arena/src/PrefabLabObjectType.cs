@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PrefabLabObjectType
+{
+    Root,
+    SkinnedMesh,
+    NotSpecified,
+    Old
+}

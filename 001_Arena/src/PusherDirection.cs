@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum PusherDirection
+{
+    LeftToRight,
+    RightToLeft
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum RollerState
+{
+    Physics,
+    Cutscene,
+    Disabled
+}

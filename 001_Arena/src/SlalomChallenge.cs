@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Completes when every "Slalom Trigger" is passed. Picking up any "Secret Star" fails it.
+/// </summary>
+public class SlalomChallenge : Challenge
+{
+	int numberOfSlaloms;
+	int numberOfSlalomsDone;
+	
+	public override void StartChallenge ()
+	{
+		GameObject[] bads = GameObject.FindGameObjectsWithTag("Secret Star");
+		foreach (GameObject badBoy in bads) {
+			Star asshole = badBoy.GetComponent<Star>();
+			asshole.Triggered += new TriggerEvent(onStarPickedUp);
+		}
+		
+		GameObject[] secretSlaloms = GameObject.FindGameObjectsWithTag("Slalom Trigger");
+		foreach (GameObject sslalom in secretSlaloms) {
+			PassTroughTrigger sslalomss = sslalom.GetComponent<PassTroughTrigger>();
+			sslalomss.Triggered += new TriggerEvent(onSlalomTargetTriggered);
+		}
+		numberOfSlaloms = secretSlaloms.Length;
+		numberOfSlalomsDone = 0;
+		
+		base.StartChallenge ();
+	}
+	
+	void onStarPickedUp( GameTrigger trigger, EventArgs args ) {
+		if (!challengeFailed) {
+			challengeFailed = true;
+			SetChallengeText( Formatted_Failed_sentence );
+		}
+	}
+	
+	void onSlalomTargetTriggered( GameTrigger trigger, EventArgs args) {
+		if (!challengeFailed) {
+			numberOfSlalomsDone++;
+			// The check uses ==. Passing through the same slalom trigger twice counts twice, so
+			// the total can be reached without passing every trigger.
+			if (numberOfSlalomsDone == numberOfSlaloms) {
+				challengeCompleted = true;
+				SetChallengeText( CompletedString );
+			} else {
+				SetChallengeText( Formatted_Update_Sentence );
+			}
+		}
+	}
+	
+	public override string Formatted_Update_Sentence {
+		get {
+			return string.Format( UpdateString, (numberOfSlaloms - numberOfSlalomsDone) );
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class UICarouselScrollingBG : MonoBehaviour {
+
+    public UICarousel Carousel;
+
+	public float width;
+	
+	Vector3 originalPosition;
+	
+	void Start () {
+        originalPosition = this.transform.position;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Pans from 0 to width minus the screen width as the carousel goes from end to end.
+		float temp = Mathf.Lerp(0f, width - CameraAdjusterNGUI.GameWidth, Carousel.normalizedPosition);
+        this.transform.localPosition = originalPosition - new Vector3(temp, 0f, 0f);
+	}
+	
+	void OnDestroy()
+	{
+		Carousel = null;
+	}
+}
