@@ -15,7 +15,7 @@ public class DistanceBetweenFlippers : MonoBehaviour {
 	        Vector3 vec = f.transform.localPosition;
 	        // Clockwise flippers go to +distance on x and the others to -distance, so the pair
 	        // sits symmetrically around this object.
-	        vec.x = f.Direction == FlipperDirection.CLOCKWISE ? distance : -distance;
+	        vec.x = f.Direction == FlipperDirection.Right ? distance : -distance;
 	        f.transform.localPosition = vec;
 	        f.gameObject.SetRecursivelyActive(true);
 	    }

@@ -83,6 +83,12 @@ public class Flipper : MonoBehaviour {
 		// counts as in range until the first refresh.
 		InvokeRepeating("UpdateDistanceFromCamera", 0.3f, 0.3f);
 	}
+
+	// Called every flipperTime seconds on an automated flipper: flips it up, then down.
+	void toggleBoolean()
+	{
+		flipper = !flipper;
+	}
 	
 	void Update()
 	{

@@ -318,7 +318,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
             if (SingletonMonoBehaviour<MusicPlayer>.Instance)
             {
-                if (!levelRestart || SingletonMonoBehaviour<MusicPlayer>.Instance.currentPlayingMusicType != MusicPlayer.MusicType.GameMusic)
+                if (!levelRestart || SingletonMonoBehaviour<MusicPlayer>.Instance.currentPlayingMusicType != MusicPlayer.MusicType.LevelMusic)
                 {
                     SingletonMonoBehaviour<MusicPlayer>.Instance.StopMusic();
                 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Arena.Services;
-using Arena.Platform;
 using Arena.Leaderboards;
 
 /// <summary>

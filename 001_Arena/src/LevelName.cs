@@ -24,5 +24,6 @@ public enum LevelType
 {
 	Cutscene,
 	StoryLevel,
-	BonusLevel
+	BonusLevel,
+	Menu
 }

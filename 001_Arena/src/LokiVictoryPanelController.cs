@@ -50,6 +50,11 @@ public class LokiVictoryPanelController : UIPanelController<LokiVictoryPanelCont
     private MonoBehaviour coroutineHelper;
 
     public Animation CyvitraAnim;
+
+    // The level's final score, counted up from zero; a subclass for another level gives its own.
+    protected virtual int LevelPoints {
+        get { return PointsManager.Instance.TotalPointsLokiLevel; }
+    }
 	
 
 	private void Start() {
@@ -166,7 +171,7 @@ public class LokiVictoryPanelController : UIPanelController<LokiVictoryPanelCont
     // Score counter
 
     private IEnumerator addInGamePoints() {
-        bonusPoints = PointsManager.Instance.InGamePoints;
+        bonusPoints = LevelPoints;
 
         // With no bonus points the count is skipped and timer keeps its value.
         if (bonusPoints > 0) {
@@ -217,8 +222,8 @@ public class LokiVictoryPanelController : UIPanelController<LokiVictoryPanelCont
 		okAndSkipButton.target.name = oKSpriteName1;
 		okAndSkipButton.UpdateImage();
 		
-        TotalScoreLabel.text = PointsManager.Instance.TotalPointsLokiLevel.ToString();
-		setScoreStarsVisible ( PointsManager.Instance.TotalPointsLokiLevel );
+        TotalScoreLabel.text = LevelPoints.ToString();
+		setScoreStarsVisible ( LevelPoints );
 		
 
         AudioManager.Instance.Stop(PointsCounter, this);

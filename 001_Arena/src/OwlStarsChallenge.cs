@@ -17,7 +17,7 @@ public class OwlStarsChallenge : Challenge
 			
 		foreach (UnityEngine.Object obj in objects) {
 			Guard g = (Guard)obj;
-			if (g.LootType == LootType.Star) {
+			if (g.LootType == LootType.Stars) {
 				// Only guards whose loot is stars count. Each adds its full MaxLoot to the total.
 				numberOfStars += g.MaxLoot;
 				g.LootStarCollected += new LootStarCollectedEvent(onLootStarCollected);

@@ -155,7 +155,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
                 
                 //getting all the stars from guards
                 foreach (Guard guard in allGuards) {
-                    if (guard.LootType == GuardLoot.Star)
+                    if (guard.LootType == LootType.Stars)
                     {
                         pickedUp += guard.NumberOfStarsPickedUp;
                         total += guard.MaxLoot;
@@ -184,7 +184,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
 
             foreach (Guard g in allGuards)
             {
-                if (g.LootType == GuardLoot.Star)
+                if (g.LootType == LootType.Stars)
                 {
                     totalStars += g.MaxLoot;
                 }

@@ -8,7 +8,7 @@ public class StripVisualsCyvitra : MonoBehaviour {
 	void Start () {
 		// Fidelity is read once at Start, so changing it later does not reactivate or hide these
 		// objects.
-		if (SingletonMonoBehaviour<GameManager>.Instance.Fidelity == GameManager.FidelitySetting.Low) {
+		if (SingletonMonoBehaviour<GameManager>.Instance.Fidelity == FidelityLevel.Low) {
 			foreach (GameObject gameObjectToCull in gameObjectsToCull) {
 				gameObjectToCull.SetRecursivelyActive(false);
 			}

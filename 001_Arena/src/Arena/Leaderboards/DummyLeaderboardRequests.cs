@@ -109,7 +109,7 @@ public class DummyLeaderboardService : LeaderboardService
 	
 	public override bool IsService(LeaderboardType type)
 	{
-		return type == LeaderboardType.None || type == LeaderboardType.PellaLix;
+		return type == LeaderboardType.Dummy || type == LeaderboardType.PellaLix;
 	}
 
 	protected override LeaderboardGetRequest CreateGetRequest(int requestId, ScoreBatch batch, GetScoreParameters param, Action<int, ScoreHolder[], string> callback)

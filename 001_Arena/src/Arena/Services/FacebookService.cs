@@ -113,7 +113,7 @@ namespace Arena.Services
             if (!isAuthenticatedWithPermissions(writePermissions, permissions))
             {
                 succesCallback = callback;
-                FacebookCombo.reauthorizeWithPublishPermissions(permissions, FacebookSessionDefaultAudience.FRIENDS);
+                FacebookCombo.reauthorizeWithPublishPermissions(permissions, FacebookSessionDefaultAudience.Friends);
                 writePermissions = permissions;
             }
             else

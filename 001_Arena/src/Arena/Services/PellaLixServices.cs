@@ -5,7 +5,8 @@ namespace Arena.Services
 	public enum Service {
 		PlayerIO,
 		Facebook,
-		GooglePlayGame
+		GooglePlayGame,
+		Dummy
 	};
 	
 	public class PellaLixServices : MonoBehaviour

@@ -1,0 +1,11 @@
+using System;
+
+namespace Arena.Leaderboards
+{
+	public enum TimeScope
+	{
+		AllTime,
+		Week,
+		Day
+	}
+}

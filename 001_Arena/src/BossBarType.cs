@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BossBarType {
+	None,
+	Cyvitra,
+	Panda,
+	Kuton
+}

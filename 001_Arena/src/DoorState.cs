@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum DoorState {
+	Closed,
+	Open,
+	Opening,
+	Closing
+}

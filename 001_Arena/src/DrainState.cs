@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum DrainState {
+	Idle,
+	Delayed,
+	DoubleChecking,
+	Triggered
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum FlipperState {
+	Up,
+	Down,
+	GoingUp,
+	GoingDown
+}

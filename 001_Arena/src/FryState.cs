@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum FryState {
+	Following,
+	AttackingGuard,
+	AttackingBoss,
+	Talking,
+	Enraged,
+	Stopped
+}

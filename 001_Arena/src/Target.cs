@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Each time Momo hits it, it plays Sound, gives PointsPerHit and fires. Each hit counts for the
+/// achievements.
+/// </summary>
+public class Target : GameTrigger
+{
+	public int PointsPerHit = 10;
+	public AudioClip Sound;
+
+	void OnCollisionEnter(Collision collision)
+	{
+		if (!isMomo(collision.collider.gameObject))
+		{
+			return;
+		}
+		if (Sound)
+		{
+			AudioManager.Instance.Play(Sound);
+		}
+		if (PointsPerHit > 0 && PointsManager.Instance)
+		{
+			PointsManager.Instance.AddPoints(PointsPerHit, transform.position);
+		}
+		if (AchievementManager.Instance)
+		{
+			AchievementManager.Instance.OnTargetHit();
+		}
+		trigger();
+	}
+}

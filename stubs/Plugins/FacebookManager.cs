@@ -1,0 +1,47 @@
+// Stand-in for the Prime31 Facebook plug-in: FacebookManager, the events that report login and reauthorization results.
+using System;
+
+public static class FacebookManager
+{
+	public static event Action sessionOpenedEvent;
+	public static event Action<string> loginFailedEvent;
+	public static event Action reauthorizationSucceededEvent;
+	public static event Action<string> reauthorizationFailedEvent;
+
+	/// <summary>
+	/// Host-side, not part of the plug-in: drops every listener, so listeners of an earlier
+	/// test's services do not hear the next test's events. Call it before the game's services are
+	/// built.
+	/// </summary>
+	public static void ClearEventsForHost()
+	{
+		sessionOpenedEvent = null;
+		loginFailedEvent = null;
+		reauthorizationSucceededEvent = null;
+		reauthorizationFailedEvent = null;
+	}
+
+	internal static void RaiseSessionOpened()
+	{
+		if (sessionOpenedEvent != null)
+			sessionOpenedEvent();
+	}
+
+	internal static void RaiseLoginFailed(string error)
+	{
+		if (loginFailedEvent != null)
+			loginFailedEvent(error);
+	}
+
+	internal static void RaiseReauthorizationSucceeded()
+	{
+		if (reauthorizationSucceededEvent != null)
+			reauthorizationSucceededEvent();
+	}
+
+	internal static void RaiseReauthorizationFailed(string error)
+	{
+		if (reauthorizationFailedEvent != null)
+			reauthorizationFailedEvent(error);
+	}
+}

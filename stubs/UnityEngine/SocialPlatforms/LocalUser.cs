@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine (UnityEngine.SocialPlatforms.Impl): LocalUser, the player on this device.
+using System;
+
+namespace UnityEngine.SocialPlatforms.Impl
+{
+	public class LocalUser : ILocalUser
+	{
+		private string userId;
+		private string name;
+		private bool isAuthenticated;
+
+		public LocalUser(string id, string userName)
+		{
+			userId = id;
+			name = userName;
+		}
+
+		/// <summary>Asks the active platform to sign this user in.</summary>
+		public void Authenticate(Action<bool> callback)
+		{
+			Social.Active.Authenticate(this, callback);
+		}
+
+		public string userName
+		{
+			get { return name; }
+		}
+
+		public string id
+		{
+			get { return userId; }
+		}
+
+		public bool isFriend
+		{
+			get { return false; }
+		}
+
+		public bool authenticated
+		{
+			get { return isAuthenticated; }
+		}
+
+		public bool underage
+		{
+			get { return false; }
+		}
+
+		public IUserProfile[] friends
+		{
+			get { return new IUserProfile[0]; }
+		}
+
+		public void SetAuthenticated(bool value)
+		{
+			isAuthenticated = value;
+		}
+	}
+}

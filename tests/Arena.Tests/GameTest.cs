@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the stand-in engine afresh, with a saved-data folder of its own.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataDir;
+
+	protected GameTest()
+	{
+		DataDir = Path.Combine(Path.GetTempPath(), "arena-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(DataDir);
+		Environment.SetEnvironmentVariable("ARENA_DATA_DIR", DataDir);
+		Engine.Reset();
+	}
+
+	/// <summary>Runs frames of the given length until the given game time has passed.</summary>
+	protected static void Run(float seconds, float frame = 0.02f)
+	{
+		for (float t = 0f; t < seconds - 1e-4f; t += frame)
+		{
+			Engine.Step(frame);
+		}
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		try
+		{
+			Directory.Delete(DataDir, true);
+		}
+		catch (IOException)
+		{
+		}
+	}
+}
