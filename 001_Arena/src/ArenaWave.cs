@@ -44,11 +44,7 @@ public class ArenaWave : MonoBehaviour
 				Quaternion rotation = spawn.SpawnPoint ? spawn.SpawnPoint.rotation : Quaternion.identity;
 				GameObject go = (GameObject)Instantiate(spawn.GuardPrefab, position, rotation);
 				go.transform.parent = transform;
-				Guard guard = go.GetComponentInChildren<Guard>();
-				if (guard)
-				{
-					triggers.Add(guard);
-				}
+				triggers.AddRange(go.GetComponentsInChildren<Guard>(true));
 				if (spawn.Delay > 0)
 				{
 					go.SetRecursivelyActive(false);

@@ -77,6 +77,7 @@ public class Panda : SingletonMonoBehaviour<Panda>
         {
             DissapearObjects[i].SetRecursivelyActive(false);
         }
+        StickLeft = false;
     }
     /// <summary>
     /// Example: blinkDuration 0.5, totalDuration 2 gives blink-in 0.5, wait 1.0, blink-out 0.5,
@@ -127,11 +128,13 @@ public class Panda : SingletonMonoBehaviour<Panda>
         yield return new WaitForSeconds(DissapearObjectDelay);
         GameObject go = DissapearObjects[poleNR];
         go.SetRecursivelyActive(true);
+        StickLeft = true;
         Animation anim = go.GetComponentInChildren<Animation>();
         anim.Play();
         // The object stays active for its clip's length, so it needs an Animation with a clip
         // among its children.
         yield return new WaitForSeconds(anim.clip.length);
         go.SetRecursivelyActive(false);
+        StickLeft = false;
     }
 }

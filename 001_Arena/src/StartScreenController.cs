@@ -17,14 +17,4 @@ public class StartScreenController : UIPanelController<StartScreenController>
 			GameCenterBtn.SetRecursivelyActive(Social.localUser.authenticated);
 		}
 	}
-
-	public void OnPlayClick()
-	{
-		SingletonMonoBehaviour<GameManager>.Instance.LoadLevelSelect();
-	}
-
-	public void OnGameCenterClick()
-	{
-		Social.ShowAchievementsUI();
-	}
 }
