@@ -449,7 +449,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
         {
             totalScore += pair.Value;
         }
-        ReportScoreToLeaderboard(2, totalScore, "EpisodeOne");
+        ReportScoreToLeaderboard(1, totalScore, "EpisodeOne");
     }
 
     void ScoreReportedCallback(int requestId, bool succes, string message)
