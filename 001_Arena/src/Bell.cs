@@ -28,7 +28,7 @@ public class Bell : GameTrigger
 	
 	void Update ()
 	{
-		if(this.currentTarget && this.fry.State != FryState.Stopped)
+		if(this.currentTarget && this.fry.State != FryState.Stopped && this.fry.State != FryState.Enraged)
 		{
 			if(!SingletonMonoBehaviour<Fry>.Instance.IsAttacking || this.currentTarget.Defeated || !this.currentTarget.IsVulnerable)
 			{
