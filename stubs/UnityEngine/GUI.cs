@@ -1,10 +1,15 @@
-// Stand-in for the Unity engine (UnityEngine): GUI, the immediate-mode controls; nothing is drawn or clicked.
+// Stand-in for the Unity engine (UnityEngine): GUI, the immediate-mode controls; nothing is drawn or clicked; what they show is recorded.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class GUI
 	{
 		private static string nextControlName = string.Empty;
 		private static string focusedControlName = string.Empty;
+
+		/// <summary>Host side: the texts the controls showed in this frame's OnGUI.</summary>
+		public static readonly List<string> Shown = new List<string>();
 
 		public static void SetNextControlName(string name)
 		{
@@ -26,6 +31,7 @@ namespace UnityEngine
 		public static string TextArea(Rect position, string text)
 		{
 			nextControlName = string.Empty;
+			Shown.Add(text);
 			return text;
 		}
 
@@ -33,12 +39,19 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text)
 		{
 			nextControlName = string.Empty;
+			Shown.Add(text);
 			return false;
 		}
 
-		/// <summary>Host side: no focus, no pending name.</summary>
+		internal static void BeginFrame()
+		{
+			Shown.Clear();
+		}
+
+		/// <summary>Host side: no focus, no pending name, nothing shown.</summary>
 		public static void Reset()
 		{
+			Shown.Clear();
 			nextControlName = string.Empty;
 			focusedControlName = string.Empty;
 		}
