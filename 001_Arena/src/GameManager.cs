@@ -183,7 +183,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         // level has started.
         mainCamera = Camera.main;
 
-        SingletonMonoBehaviour<ChallengeManager>.Instance.OnLevelStart(CurrentScoreLevel);
+        if (CurrentScoreLevel != null)
+            SingletonMonoBehaviour<ChallengeManager>.Instance.OnLevelStart(CurrentScoreLevel);
         SingletonMonoBehaviour<AchievementManager>.Instance.OnLevelStart(CurrentScoreLevel);
         SingletonMonoBehaviour<ProgressionManager>.Instance.SetBeenPlayed(CurrentLevel);
 

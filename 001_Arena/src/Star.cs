@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// A star placed in the level. Momo picks it up by passing into it, once: it plays Sound, counts
-/// for the achievements, fires and goes away. PointsManager counts the stars picked up.
+/// A star placed in the level. Momo picks it up by passing into it, once: it gives Points with the
+/// star multiplier of quick pickups, plays Sound higher with each, counts for the achievements,
+/// fires and goes away. PointsManager counts the stars picked up.
 /// </summary>
 public class Star : GameTrigger
 {
 	public AudioClip Sound;
+	public int Points = 100;
 
 	private bool hasBeenPickedUp;
 
@@ -22,9 +24,19 @@ public class Star : GameTrigger
 			return;
 		}
 		hasBeenPickedUp = true;
+		PointsManager points = PointsManager.Instance;
+		int pitch = 0;
+		if (points)
+		{
+			points.AddPointsWithMultiplier(Points, transform.position, out pitch);
+		}
 		if (Sound)
 		{
-			AudioManager.Instance.Play(Sound);
+			AudioManager.Instance.Play(Sound, false, this);
+			if (points && points.PitchIncrementationCurve != null)
+			{
+				AudioManager.Instance.SetPitch(Sound, this, points.PitchIncrementationCurve.Evaluate(pitch));
+			}
 		}
 		if (collider)
 		{
