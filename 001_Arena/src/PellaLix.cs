@@ -100,6 +100,7 @@ public class PellaLix : MonoBehaviour {
             config = gameObject.AddComponent<ExternalConfig>();
         }
         config.Initialize(ioService);
+        config.LoadConfig(null);
     }
     public PellaLixServices Services
     {

@@ -415,16 +415,16 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
         // Local progress is updated before any online report, so it is saved even offline.
         GameManager.Instance.CurrentScoreLevel.UpdateProgress(totalPoints, false);
 
-        if (!Application.isEditor)
-        {
-            //report score back to social provider
-            ReportScoreToLeaderboard(0, totalPoints, GameManager.Instance.CurrentLevel.UniqueID.ToString());
-        }
-        
         // Only the in-memory best is raised; it feeds the overall score reported after request 1.
         if (totalPoints > highscores[GameManager.Instance.CurrentLevel.UniqueID])
         {
             highscores[GameManager.Instance.CurrentLevel.UniqueID] = totalPoints;
+        }
+
+        if (!Application.isEditor)
+        {
+            //report score back to social provider
+            ReportScoreToLeaderboard(0, totalPoints, GameManager.Instance.CurrentLevel.UniqueID.ToString());
         }
     }
 

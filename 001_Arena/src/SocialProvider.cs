@@ -8,7 +8,7 @@ public static class SocialProvider
     private static Action<bool> _authenticationCompleteCallback;
     public static void Init()
     {
-
+        Social.localUser.Authenticate(ProcessAuthentication);
     }
 
 
@@ -68,8 +68,7 @@ public static class SocialProvider
 
     public static void GetScore(LevelName board, PointsManager.ScoresCallbackDelegate callback)
     {
-
-
+        callback(board, ChallengeManager.Instance.GetLevel(board).Highscore);
     }
 
     /// <summary>

@@ -8,19 +8,6 @@ public static class FacebookManager
 	public static event Action reauthorizationSucceededEvent;
 	public static event Action<string> reauthorizationFailedEvent;
 
-	/// <summary>
-	/// Host-side, not part of the plug-in: drops every listener, so listeners of an earlier
-	/// test's services do not hear the next test's events. Call it before the game's services are
-	/// built.
-	/// </summary>
-	public static void ClearEventsForHost()
-	{
-		sessionOpenedEvent = null;
-		loginFailedEvent = null;
-		reauthorizationSucceededEvent = null;
-		reauthorizationFailedEvent = null;
-	}
-
 	internal static void RaiseSessionOpened()
 	{
 		if (sessionOpenedEvent != null)

@@ -11,20 +11,6 @@ public static class GPGManager
 	public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
 	public static event Action<string, string> submitScoreFailedEvent;
 
-	/// <summary>
-	/// Host-side, not part of the plug-in: drops every listener (call it before the game's
-	/// services are built).
-	/// </summary>
-	public static void ClearEventsForHost()
-	{
-		authenticationSucceededEvent = null;
-		authenticationFailedEvent = null;
-		loadScoresSucceededEvent = null;
-		loadScoresFailedEvent = null;
-		submitScoreSucceededEvent = null;
-		submitScoreFailedEvent = null;
-	}
-
 	internal static void RaiseAuthenticationSucceeded(string playerName)
 	{
 		if (authenticationSucceededEvent != null)

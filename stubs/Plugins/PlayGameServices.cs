@@ -35,17 +35,6 @@ public static class PlayGameServices
 		playerName = displayName;
 	}
 
-	/// <summary>
-	/// Host-side, not part of the plug-in: no player, no session, no scores.
-	/// </summary>
-	public static void ResetForHost()
-	{
-		playerId = null;
-		playerName = null;
-		signedIn = false;
-		leaderboards.Clear();
-	}
-
 	public static void init(string clientId, bool requestAppStateScope, bool fetchMetadataAfterAuthentication, bool pauseUnityWhileShowingFullScreenViews)
 	{
 		Debug.Log("Google Play Games: init " + clientId);

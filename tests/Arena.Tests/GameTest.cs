@@ -6,7 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts the stand-in engine afresh, with a saved-data folder of its own.
+/// Each test starts the stand-in engine afresh, with a saved-data folder of its own and an empty
+/// server.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,6 +19,7 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(DataDir);
 		Environment.SetEnvironmentVariable("ARENA_DATA_DIR", DataDir);
 		Engine.Reset();
+		PlayerIOClient.BigDB.ResetAll();
 	}
 
 	/// <summary>Runs frames of the given length until the given game time has passed.</summary>

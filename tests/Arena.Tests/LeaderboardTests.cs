@@ -8,16 +8,10 @@ using Xunit;
 
 public class LeaderboardTests : GameTest
 {
-	public LeaderboardTests()
-	{
-		BigDB.ResetAll();
-	}
-
 	// A (re)started device: Facebook holds the given person (and friends, id then name), the boot scene's PellaLix wakes, the player signs in.
 	private static Leaderboard Device(string id, string name, params string[] friends)
 	{
 		Engine.Reset();
-		FacebookManager.ClearEventsForHost();
 		FacebookCombo.SignInForHost(id, name);
 		for (int i = 0; i < friends.Length; i += 2)
 		{

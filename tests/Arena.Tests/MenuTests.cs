@@ -10,11 +10,6 @@ public class MenuTests : GameTest
 	private LeaderboardsController board;
 	private Material rowMaterial;
 
-	public MenuTests()
-	{
-		BigDB.ResetAll();
-	}
-
 	// A (re)started device: InitManagers' prefabs and PellaLix; Facebook holds the person (and friends, id then name).
 	private void Device(bool signIn, string id, string name, params string[] friends)
 	{
@@ -26,7 +21,6 @@ public class MenuTests : GameTest
 				errors.Add(text);
 			}
 		});
-		FacebookManager.ClearEventsForHost();
 		FacebookCombo.SignInForHost(id, name);
 		for (int i = 0; i < friends.Length; i += 2)
 		{
