@@ -13,13 +13,6 @@ public class Character : MonoBehaviour
 	public AnimationClip idleAnimation;
 	public Mumble mumble;
 
-	private bool mumbling;
-
-	public bool IsMumbling
-	{
-		get { return mumbling; }
-	}
-
 	public void SetMumble(Mumble newMumble)
 	{
 		StopMumble();
@@ -43,7 +36,6 @@ public class Character : MonoBehaviour
 	public void StopMumble()
 	{
 		StopAllCoroutines();
-		mumbling = false;
 		if (SingletonMonoBehaviour<AudioManager>.Instance)
 		{
 			SingletonMonoBehaviour<AudioManager>.Instance.Stop(this);
@@ -91,7 +83,6 @@ public class Character : MonoBehaviour
 
 	private IEnumerator mumbleFor(float duration)
 	{
-		mumbling = true;
 		float timer = 0;
 		while (duration <= 0 || timer < duration)
 		{
@@ -115,7 +106,6 @@ public class Character : MonoBehaviour
 				timer += Time.deltaTime;
 			}
 		}
-		mumbling = false;
 		if (SingletonMonoBehaviour<AudioManager>.Instance)
 		{
 			SingletonMonoBehaviour<AudioManager>.Instance.Stop(this);

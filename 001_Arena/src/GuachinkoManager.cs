@@ -22,11 +22,6 @@ public class GuachinkoManager : SingletonMonoBehaviour<GuachinkoManager>
 		get { return roundEnded; }
 	}
 
-	public bool Finished
-	{
-		get { return finished; }
-	}
-
 	/// <summary>
 	/// The current round, counted from 0.
 	/// </summary>

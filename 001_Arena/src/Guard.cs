@@ -49,15 +49,10 @@ public class Guard : GameTrigger
 	protected GameObject momo;
 	protected Vector3 lastKnownPositionOfMomo;
 
-	protected GuardState state = GuardState.Idle;
+	private GuardState state = GuardState.Idle;
 	private float confusionTimer;
 	private int numberOfStarsPickedUp;
 	private bool started;
-
-	public GuardState State
-	{
-		get { return state; }
-	}
 
 	public bool Defeated
 	{

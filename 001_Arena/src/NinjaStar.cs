@@ -18,11 +18,6 @@ public class NinjaStar : MonoBehaviour
 
 	private bool flying;
 
-	public bool IsFlying
-	{
-		get { return flying; }
-	}
-
 	/// <summary>
 	/// Flies along the angle rad in the XZ plane (from +x toward +z) at speed units per second.
 	/// Run it as a coroutine on the star.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The pause menu. IngameGUIControllerNgui shows it and pauses the level, and hides it again on
-/// resume; the panel itself only takes and gives back the key selection.
+/// resume; the panel itself only takes the key selection.
 /// </summary>
 public class PausePanelController : UIPanelController<PausePanelController>
 {
@@ -14,15 +14,5 @@ public class PausePanelController : UIPanelController<PausePanelController>
 		base.Show();
 		// Selected after the children are active, so the button gets its OnSelect.
 		UICamera.selectedObject = ButtonToSelect;
-	}
-
-	public override void Hide()
-	{
-		// A hidden button must not keep receiving keys.
-		if (ButtonToSelect != null && UICamera.selectedObject == ButtonToSelect)
-		{
-			UICamera.selectedObject = null;
-		}
-		base.Hide();
 	}
 }

@@ -9,16 +9,6 @@ public class Roller : MonoBehaviour
 	[SerializeField]
 	RollerState state = RollerState.Physics;
 
-	public RollerState State
-	{
-		get { return state; }
-		set
-		{
-			state = value;
-			apply();
-		}
-	}
-
 	void Start()
 	{
 		apply();

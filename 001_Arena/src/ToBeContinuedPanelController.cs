@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Closing screen of the last level of the story so far. Its OK leaves the level for the menu the
-/// same way the in-game menu button does.
+/// Closing screen of the last level of the story so far. Showing it gives its button the key
+/// selection.
 /// </summary>
 public class ToBeContinuedPanelController : UIPanelController<ToBeContinuedPanelController>
 {
@@ -12,11 +12,5 @@ public class ToBeContinuedPanelController : UIPanelController<ToBeContinuedPanel
 	{
 		base.Show();
 		UICamera.selectedObject = ButtonToSelect;
-	}
-
-	public void OnOKClick()
-	{
-		Hide();
-		SingletonMonoBehaviour<IngameGUIControllerNgui>.Instance.OnMenuClick();
 	}
 }

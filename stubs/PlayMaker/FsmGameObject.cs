@@ -13,15 +13,5 @@ namespace HutongGames.PlayMaker
 			Name = "";
 			Value = null;
 		}
-
-		public FsmGameObject(GameObject value) : this()
-		{
-			Value = value;
-		}
-
-		public static implicit operator FsmGameObject(GameObject value)
-		{
-			return new FsmGameObject(value);
-		}
 	}
 }

@@ -3,8 +3,7 @@ namespace HutongGames.PlayMaker
 {
 	public enum OwnerDefaultOption
 	{
-		UseOwner,
-		SpecifyGameObject
+		UseOwner
 	}
 
 	public class FsmOwnerDefault

@@ -6,10 +6,6 @@ namespace HutongGames.PlayMaker
 		public string EventName { get; set; }
 		public string ToState { get; set; }
 
-		public FsmTransition()
-		{
-		}
-
 		public FsmTransition(string eventName, string toState)
 		{
 			EventName = eventName;

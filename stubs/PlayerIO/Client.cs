@@ -12,11 +12,6 @@ namespace PlayerIOClient
 			bigDB = new BigDB();
 		}
 
-		public string ConnectUserId
-		{
-			get { return connectUserId; }
-		}
-
 		public BigDB BigDB
 		{
 			get { return bigDB; }

@@ -8,26 +8,6 @@ namespace PlayerIOClient
 	{
 		private List<object> values = new List<object>();
 
-		public int Count
-		{
-			get { return values.Count; }
-		}
-
-		public object this[int index]
-		{
-			get { return values[index]; }
-		}
-
-		/// <summary>
-		/// Values as DatabaseObject.Set takes them: strings, numbers, bools, DateTime, byte[],
-		/// DatabaseObject and DatabaseArray.
-		/// </summary>
-		public DatabaseArray Add(object value)
-		{
-			values.Add(value);
-			return this;
-		}
-
 		internal DatabaseArray Copy()
 		{
 			DatabaseArray copy = new DatabaseArray();

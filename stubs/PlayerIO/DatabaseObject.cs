@@ -49,12 +49,6 @@ namespace PlayerIOClient
 			return properties.TryGetValue(property, out value);
 		}
 
-		public DatabaseObject Remove(string property)
-		{
-			properties.Remove(property);
-			return this;
-		}
-
 		public object GetValue(string property)
 		{
 			object value;
@@ -71,36 +65,6 @@ namespace PlayerIOClient
 		public int GetInt(string property)
 		{
 			return Convert.ToInt32(GetValue(property));
-		}
-
-		public long GetLong(string property)
-		{
-			return Convert.ToInt64(GetValue(property));
-		}
-
-		public float GetFloat(string property)
-		{
-			return Convert.ToSingle(GetValue(property));
-		}
-
-		public bool GetBool(string property)
-		{
-			return (bool)GetValue(property);
-		}
-
-		public DateTime GetDateTime(string property)
-		{
-			return (DateTime)GetValue(property);
-		}
-
-		public DatabaseObject GetObject(string property)
-		{
-			return (DatabaseObject)GetValue(property);
-		}
-
-		public DatabaseArray GetArray(string property)
-		{
-			return (DatabaseArray)GetValue(property);
 		}
 
 		public DatabaseObject Set(string property, string value)

@@ -135,11 +135,6 @@ namespace UnityEngine
 			Play(animation, mode);
 		}
 
-		public AnimationState CrossFadeQueued(string animation)
-		{
-			return CrossFadeQueued(animation, 0.3f, QueueMode.CompleteOthers);
-		}
-
 		public AnimationState CrossFadeQueued(string animation, float fadeLength)
 		{
 			return CrossFadeQueued(animation, fadeLength, QueueMode.CompleteOthers);

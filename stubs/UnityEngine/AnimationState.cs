@@ -18,8 +18,6 @@ namespace UnityEngine
 		internal float finishedAt = -1f;
 		private List<Transform> _mixingTransforms = new List<Transform>();
 
-		public float weight;
-
 		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
 			_owner = owner;
@@ -75,21 +73,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool enabled
-		{
-			get
-			{
-				_owner.Sync();
-				return _enabled;
-			}
-			set
-			{
-				_owner.Sync();
-				_enabled = value;
-				_syncedTo = Time.time;
-			}
-		}
-
 		public WrapMode wrapMode
 		{
 			get
@@ -107,11 +90,6 @@ namespace UnityEngine
 			set { _wrapMode = value; }
 		}
 
-		public void AddMixingTransform(Transform mix)
-		{
-			AddMixingTransform(mix, true);
-		}
-
 		public void AddMixingTransform(Transform mix, bool recursive)
 		{
 			if (!_mixingTransforms.Contains(mix))
@@ -125,7 +103,6 @@ namespace UnityEngine
 		internal void Start(float now)
 		{
 			_enabled = true;
-			weight = 1f;
 			_syncedTo = now;
 			finishedAt = -1f;
 		}
@@ -133,7 +110,6 @@ namespace UnityEngine
 		internal void StartAt(float start, float now)
 		{
 			_enabled = true;
-			weight = 1f;
 			_time = 0f;
 			_syncedTo = start;
 			finishedAt = -1f;
@@ -147,7 +123,6 @@ namespace UnityEngine
 				finishedAt = Time.time;
 			}
 			_enabled = false;
-			weight = 0f;
 			_time = 0f;
 			_syncedTo = Time.time;
 		}
@@ -200,7 +175,6 @@ namespace UnityEngine
 				finishedAt = from;
 			}
 			_enabled = false;
-			weight = 0f;
 			_time = 0f;
 		}
 	}

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
 		internal static string m_LoadedLevelName = "";
-		internal static int m_LoadedLevel = -1;
 		internal static LogCallback m_LogCallback;
 
 		// Host-side setter: what the game sees as the device's connection.
@@ -36,11 +34,6 @@ namespace UnityEngine
 			get { return m_LoadedLevelName; }
 		}
 
-		public static int loadedLevel
-		{
-			get { return m_LoadedLevel; }
-		}
-
 		public static bool isLoadingLevel
 		{
 			get { return Engine.loads.Count > 0; }
@@ -49,11 +42,6 @@ namespace UnityEngine
 		public static bool isEditor
 		{
 			get { return false; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
 		}
 
 		// The folder for saved data: the ARENA_DATA_DIR environment variable, else "ArenaData" in the temp folder.
@@ -71,25 +59,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath
-		{
-			get { return persistentDataPath; }
-		}
-
 		// The load happens at the end of the current frame (Engine.Step), as Unity does.
 		public static void LoadLevel(string name)
 		{
 			Engine.QueueLoad(name, false, false);
-		}
-
-		public static void LoadLevel(int index)
-		{
-			Engine.QueueLoad(Engine.SceneName(index), false, false);
-		}
-
-		public static void LoadLevelAdditive(string name)
-		{
-			Engine.QueueLoad(name, true, false);
 		}
 
 		// The load happens at the end of the next frame; the operation is done from then on.
@@ -122,7 +95,6 @@ namespace UnityEngine
 		internal static void ResetState()
 		{
 			m_LoadedLevelName = "";
-			m_LoadedLevel = -1;
 			m_LogCallback = null;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}

@@ -4,16 +4,10 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_IsDone;
-		internal float m_Progress;
 
 		public bool isDone
 		{
 			get { return m_IsDone; }
-		}
-
-		public float progress
-		{
-			get { return m_Progress; }
 		}
 
 		internal AsyncOperation()
@@ -23,7 +17,6 @@ namespace UnityEngine
 		internal void Finish()
 		{
 			m_IsDone = true;
-			m_Progress = 1f;
 		}
 	}
 }

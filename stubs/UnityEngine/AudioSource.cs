@@ -8,10 +8,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public bool bypassEffects;
-		public bool ignoreListenerPause;
 
 		// Playback runs on Time.realtimeSinceStartup: Unity's audio does not follow Time.timeScale.
 		[System.NonSerialized]
@@ -22,8 +20,6 @@ namespace UnityEngine
 		private float _position;
 		[System.NonSerialized]
 		private float _syncedTo;
-		[System.NonSerialized]
-		private float _oneShotsEndAt = -1f;
 
 		private void Awake()
 		{
@@ -38,22 +34,7 @@ namespace UnityEngine
 			get
 			{
 				Sync();
-				float now = Time.realtimeSinceStartup;
-				return (_playing && !_paused) || now < _oneShotsEndAt;
-			}
-		}
-
-		public float time
-		{
-			get
-			{
-				Sync();
-				return _position;
-			}
-			set
-			{
-				Sync();
-				_position = value < 0f ? 0f : value;
+				return _playing && !_paused;
 			}
 		}
 
@@ -79,31 +60,11 @@ namespace UnityEngine
 			_syncedTo = now + delay / 44100f;
 		}
 
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip == null)
-			{
-				return;
-			}
-			float p = pitch > 0f ? pitch : 1f;
-			float end = Time.realtimeSinceStartup + clip.length / p;
-			if (end > _oneShotsEndAt)
-			{
-				_oneShotsEndAt = end;
-			}
-		}
-
 		public void Stop()
 		{
 			_playing = false;
 			_paused = false;
 			_position = 0f;
-			_oneShotsEndAt = -1f;
 		}
 
 		public void Pause()

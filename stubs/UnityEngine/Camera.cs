@@ -5,13 +5,8 @@ namespace UnityEngine
 	{
 		// Serialized state (Resources JSON fills these).
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public int cullingMask = -1;
-		public float depth;
 		// Normalized viewport rectangle on the screen.
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 

@@ -23,12 +23,7 @@ namespace UnityEngine
 		public Collider collider;
 		public Rigidbody rigidbody;
 		public ContactPoint[] contacts = new ContactPoint[0];
-		public Vector3 relativeVelocity;
 		public Vector3 impactForceSum;
-
-		public Collision()
-		{
-		}
 
 		public Collision(Collider other)
 		{

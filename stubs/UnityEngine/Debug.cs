@@ -35,11 +35,6 @@ namespace UnityEngine
 			Write(message, LogType.Error, "");
 		}
 
-		public static void LogException(Exception exception)
-		{
-			LogException(exception, null);
-		}
-
 		public static void LogException(Exception exception, Object context)
 		{
 			if (exception == null)

@@ -32,14 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			for (int i = 0; i < components.Length; i++)
-			{
-				AddComponent(components[i]);
-			}
-		}
-
 		public Transform transform
 		{
 			get { return m_Transform; }
@@ -64,13 +56,6 @@ namespace UnityEngine
 		public bool activeInHierarchy
 		{
 			get { return !isTemplate && !destroyed && IsActiveInTree(); }
-		}
-
-		// Unity 4's old property: reads as activeInHierarchy, writes as SetActive.
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		internal bool IsActiveInTree()
@@ -119,16 +104,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetActiveRecursively(bool state)
-		{
-			List<GameObject> tree = new List<GameObject>();
-			CollectTree(tree);
-			for (int i = tree.Count - 1; i >= 0; i--)
-			{
-				tree[i].SetActive(state);
-			}
-		}
-
 		// This object and all below it, parents before children.
 		internal void CollectTree(List<GameObject> list)
 		{
@@ -162,8 +137,6 @@ namespace UnityEngine
 			{
 				RequireComponent r = (RequireComponent)required[i];
 				AddRequired(r.m_Type0);
-				AddRequired(r.m_Type1);
-				AddRequired(r.m_Type2);
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
@@ -252,33 +225,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			for (int i = 0; i < components.Count; i++)
-			{
-				Component c = components[i];
-				if (!c.destroyed && c.GetType().Name == type)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			CollectComponents(type, found);
-			return ToArray<Component>(type, found);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<Component> found = new List<Component>();
-			CollectComponents(typeof(T), found);
-			return ToArray<T>(typeof(T), found);
-		}
-
 		private void CollectComponents(Type type, List<Component> found)
 		{
 			for (int i = 0; i < components.Count; i++)
@@ -335,21 +281,11 @@ namespace UnityEngine
 			return (T)(object)GetComponentInChildren(typeof(T));
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
 			CollectInChildren(type, includeInactive, found);
 			return ToArray<Component>(type, found);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -403,11 +339,6 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		// Calls the method on every component of this object that has it; inactive objects get nothing.
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -415,74 +346,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!", this);
-			}
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			SendMessageUpwards(methodName, null, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			Transform t = m_Transform;
-			while (!ReferenceEquals(t, null))
-			{
-				GameObject go = t.m_GameObject;
-				if (go.activeInHierarchy && Engine.SendToObject(go, methodName, value))
-				{
-					received = true;
-				}
-				t = t.m_Parent;
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!", this);
-			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			List<GameObject> tree = new List<GameObject>();
-			CollectTree(tree);
-			bool received = false;
-			for (int i = 0; i < tree.Count; i++)
-			{
-				GameObject go = tree[i];
-				if (go.activeInHierarchy && Engine.SendToObject(go, methodName, parameter))
-				{
-					received = true;
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!", this);
 			}
 		}
 
@@ -525,11 +388,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)

@@ -7,15 +7,11 @@ namespace UnityEngine
 	public struct JointMotor
 	{
 		public float targetVelocity;
-		public float force;
-		public bool freeSpin;
 	}
 
 	[Serializable]
 	public struct JointSpring
 	{
-		public float spring;
-		public float damper;
 		public float targetPosition;
 	}
 
@@ -24,8 +20,6 @@ namespace UnityEngine
 	{
 		public float min;
 		public float max;
-		public float minBounce;
-		public float maxBounce;
 	}
 
 	public class HingeJoint : Component
@@ -48,8 +42,6 @@ namespace UnityEngine
 		// the motor is on; with only the spring on it rests at the spring's target. Limits clamp it.
 		[NonSerialized]
 		private float _angle;
-		[NonSerialized]
-		private float _velocity;
 		[NonSerialized]
 		private float _syncedTo = -1f;
 
@@ -103,31 +95,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool useLimits
-		{
-			get { return m_UseLimits; }
-			set
-			{
-				Sync();
-				m_UseLimits = value;
-			}
-		}
-
 		public float angle
 		{
 			get
 			{
 				Sync();
 				return _angle;
-			}
-		}
-
-		public float velocity
-		{
-			get
-			{
-				Sync();
-				return _velocity;
 			}
 		}
 
@@ -144,7 +117,6 @@ namespace UnityEngine
 				return;
 			}
 			_syncedTo = now;
-			float before = _angle;
 			if (m_UseMotor)
 			{
 				_angle += m_Motor.targetVelocity * dt;
@@ -156,10 +128,6 @@ namespace UnityEngine
 			if (m_UseLimits)
 			{
 				_angle = Mathf.Clamp(_angle, m_Limits.min, m_Limits.max);
-			}
-			if (dt > 0f)
-			{
-				_velocity = (_angle - before) / dt;
 			}
 		}
 	}

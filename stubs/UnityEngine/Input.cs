@@ -5,13 +5,7 @@ namespace UnityEngine
 {
 	public enum DeviceOrientation
 	{
-		Unknown,
-		Portrait,
-		PortraitUpsideDown,
-		LandscapeLeft,
-		LandscapeRight,
-		FaceUp,
-		FaceDown
+		LandscapeRight
 	}
 
 	public static class Input
@@ -28,7 +22,6 @@ namespace UnityEngine
 		private static Touch[] currentTouches = new Touch[0];
 		private static Vector3 currentMousePosition = Vector3.zero;
 		private static Vector3 currentAcceleration = Vector3.zero;
-		private static DeviceOrientation currentDeviceOrientation = DeviceOrientation.Unknown;
 		private static string currentInputString = string.Empty;
 
 		// ---- Unity's API ----
@@ -94,11 +87,6 @@ namespace UnityEngine
 			get { return currentTouches.Length; }
 		}
 
-		public static Touch[] touches
-		{
-			get { return (Touch[])currentTouches.Clone(); }
-		}
-
 		public static Touch GetTouch(int index)
 		{
 			return currentTouches[index];
@@ -107,11 +95,6 @@ namespace UnityEngine
 		public static Vector3 acceleration
 		{
 			get { return currentAcceleration; }
-		}
-
-		public static DeviceOrientation deviceOrientation
-		{
-			get { return currentDeviceOrientation; }
 		}
 
 		/// <summary>The characters typed during this frame.</summary>
@@ -160,27 +143,6 @@ namespace UnityEngine
 			currentTouches = newTouches == null ? new Touch[0] : (Touch[])newTouches.Clone();
 		}
 
-		public static void SetAxis(string axisName, float value)
-		{
-			axes[axisName] = value;
-		}
-
-		public static void SetAcceleration(Vector3 value)
-		{
-			currentAcceleration = value;
-		}
-
-		public static void SetDeviceOrientation(DeviceOrientation value)
-		{
-			currentDeviceOrientation = value;
-		}
-
-		/// <summary>Adds typed characters to this frame's inputString.</summary>
-		public static void AddInputString(string text)
-		{
-			currentInputString = currentInputString + text;
-		}
-
 		/// <summary>
 		/// Called by the frame loop at the end of each frame: Down and Up flags and typed text
 		/// last one frame; touches that began or moved become stationary, ended ones are lifted.
@@ -227,7 +189,6 @@ namespace UnityEngine
 			currentTouches = new Touch[0];
 			currentMousePosition = Vector3.zero;
 			currentAcceleration = Vector3.zero;
-			currentDeviceOrientation = DeviceOrientation.Unknown;
 			currentInputString = string.Empty;
 		}
 

@@ -26,11 +26,6 @@ namespace UnityEngine
 			set { m_Vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
 		}
 
-		public Bounds bounds
-		{
-			get { return _bounds; }
-		}
-
 		public void RecalculateBounds()
 		{
 			if (m_Vertices.Length == 0)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): MonoBehaviour, the base of game scripts (coroutines, Invoke).
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -31,11 +30,6 @@ namespace UnityEngine
 			return StartCoroutineNamed(routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutineNamed(routine, null);
-		}
-
 		internal Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
 		{
 			if (routine == null)
@@ -53,80 +47,14 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			List<Coroutine> list = Engine.coroutines;
-			for (int i = list.Count - 1; i >= 0; i--)
-			{
-				if (ReferenceEquals(list[i].owner, this) && list[i].methodName == methodName)
-				{
-					Engine.StopCoroutineAt(i);
-				}
-			}
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			List<Coroutine> list = Engine.coroutines;
-			for (int i = list.Count - 1; i >= 0; i--)
-			{
-				if (ReferenceEquals(list[i].owner, this) && list[i].routine == routine)
-				{
-					Engine.StopCoroutineAt(i);
-				}
-			}
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			List<Coroutine> list = Engine.coroutines;
-			for (int i = list.Count - 1; i >= 0; i--)
-			{
-				if (list[i] == routine)
-				{
-					Engine.StopCoroutineAt(i);
-				}
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutinesOf(this);
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			Engine.invokes.Add(new Engine.InvokeEntry(this, methodName, Time.time + time, -1f));
-		}
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.invokes.Add(new Engine.InvokeEntry(this, methodName, Time.time + time, repeatRate));
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

@@ -13,11 +13,6 @@ namespace UnityEngine
 			currentLevel = index;
 		}
 
-		public static int GetQualityLevel()
-		{
-			return currentLevel;
-		}
-
 		/// <summary>Host side: back to level 0 and full-size textures.</summary>
 		public static void Reset()
 		{

@@ -13,8 +13,6 @@ namespace UnityEngine
 	{
 		// Serialized state (Resources JSON fills these).
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic;
 
@@ -25,12 +23,6 @@ namespace UnityEngine
 		{
 			get { return transform.position; }
 			set { transform.position = value; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
 		}
 
 		public void AddForce(Vector3 force)

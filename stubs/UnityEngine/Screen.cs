@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public enum ScreenOrientation
 	{
-		Unknown,
 		Portrait,
 		PortraitUpsideDown,
 		LandscapeLeft,
@@ -20,7 +19,6 @@ namespace UnityEngine
 		private static int currentHeight = DefaultHeight;
 		private static ScreenOrientation currentOrientation = ScreenOrientation.LandscapeLeft;
 
-		public static bool fullScreen = true;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 		public static bool autorotateToPortrait = true;
 		public static bool autorotateToPortraitUpsideDown = true;
@@ -58,21 +56,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Unity's call; the host also uses it to give the screen its size.</summary>
-		public static void SetResolution(int newWidth, int newHeight, bool newFullScreen)
-		{
-			currentWidth = newWidth;
-			currentHeight = newHeight;
-			fullScreen = newFullScreen;
-		}
-
 		/// <summary>Host side: back to a full 1280x720 landscape screen with the system's sleep rule.</summary>
 		public static void Reset()
 		{
 			currentWidth = DefaultWidth;
 			currentHeight = DefaultHeight;
 			currentOrientation = ScreenOrientation.LandscapeLeft;
-			fullScreen = true;
 			sleepTimeout = SleepTimeout.SystemSetting;
 			autorotateToPortrait = true;
 			autorotateToPortraitUpsideDown = true;

@@ -41,26 +41,6 @@ namespace UnityEngine
 			return Active.CreateAchievement();
 		}
 
-		public static void ReportScore(long score, string board, Action<bool> callback)
-		{
-			Active.ReportScore(score, board, callback);
-		}
-
-		public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
-		{
-			Active.LoadScores(leaderboardID, callback);
-		}
-
-		public static void ShowAchievementsUI()
-		{
-			Active.ShowAchievementsUI();
-		}
-
-		public static void ShowLeaderboardUI()
-		{
-			Active.ShowLeaderboardUI();
-		}
-
 		/// <summary>Host side: a fresh local platform, nobody signed in, nothing reported.</summary>
 		public static void Reset()
 		{

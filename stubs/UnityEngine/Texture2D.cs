@@ -6,16 +6,6 @@ namespace UnityEngine
 		[System.NonSerialized]
 		private Color[] _pixels;
 
-		public Texture2D()
-		{
-		}
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-
 		// Only the full-size level is kept.
 		public int mipmapCount
 		{

@@ -30,11 +30,6 @@ namespace UnityEngine
 			set { m_FixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
 		}
 
-		public static float fixedTime
-		{
-			get { return (float)m_FixedTime; }
-		}
-
 		public static float timeScale
 		{
 			get { return m_TimeScale; }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): WWW, a download; file:// addresses are read, every other one fails as offline.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -38,34 +37,14 @@ namespace UnityEngine
 			return new WWW(url);
 		}
 
-		public string url
-		{
-			get { return m_Url; }
-		}
-
 		public bool isDone
 		{
 			get { return true; }
 		}
 
-		public float progress
-		{
-			get { return 1f; }
-		}
-
 		public string error
 		{
 			get { return m_Error; }
-		}
-
-		public byte[] bytes
-		{
-			get { return m_Bytes ?? new byte[0]; }
-		}
-
-		public string text
-		{
-			get { return m_Bytes == null ? "" : Encoding.UTF8.GetString(m_Bytes); }
 		}
 
 		// Images are not decoded here: a read file gives a blank texture named after it.

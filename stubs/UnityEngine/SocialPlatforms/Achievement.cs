@@ -19,23 +19,12 @@ namespace UnityEngine.SocialPlatforms.Impl
 			this.lastReportedDate = lastReportedDate;
 		}
 
-		/// <summary>Reports this object's percentCompleted to the active platform.</summary>
-		public void ReportProgress(Action<bool> callback)
-		{
-			Social.ReportProgress(id, percentCompleted, callback);
-		}
-
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
 
 		public bool completed
 		{
 			get { return percentCompleted >= 100.0; }
-		}
-
-		public bool hidden
-		{
-			get { return false; }
 		}
 
 		public DateTime lastReportedDate { get; set; }

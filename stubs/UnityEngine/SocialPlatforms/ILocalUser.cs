@@ -3,11 +3,9 @@ using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
-		bool underage { get; }
-		IUserProfile[] friends { get; }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		private LocalUser user = new LocalUser("0", "Local User");
 		private List<Achievement> achievements = new List<Achievement>();
-		private Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
 
 		public ILocalUser localUser
 		{
@@ -72,66 +71,6 @@ namespace UnityEngine.SocialPlatforms
 		public IAchievement CreateAchievement()
 		{
 			return new Achievement();
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			bool success = user.authenticated && !string.IsNullOrEmpty(board);
-			if (success)
-			{
-				List<Score> list;
-				if (!boards.TryGetValue(board, out list))
-				{
-					list = new List<Score>();
-					boards[board] = list;
-				}
-				list.Add(new Score(board, score, user.id, DateTime.Now, 0));
-			}
-			if (callback != null)
-			{
-				callback(success);
-			}
-		}
-
-		/// <summary>Every score reported to the board, highest first (earlier first on a tie), ranked from 1.</summary>
-		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-		{
-			List<Score> list;
-			List<Score> sorted = new List<Score>();
-			if (user.authenticated && leaderboardID != null && boards.TryGetValue(leaderboardID, out list))
-			{
-				for (int i = 0; i < list.Count; i++)
-				{
-					int at = sorted.Count;
-					while (at > 0 && sorted[at - 1].value < list[i].value)
-					{
-						at--;
-					}
-					sorted.Insert(at, list[i]);
-				}
-			}
-			IScore[] result = new IScore[sorted.Count];
-			for (int i = 0; i < sorted.Count; i++)
-			{
-				Score s = sorted[i];
-				result[i] = new Score(s.leaderboardID, s.value, s.userID, s.date, i + 1);
-			}
-			if (callback != null)
-			{
-				callback(result);
-			}
-		}
-
-		/// <summary>There is no screen to show it on; the achievements are written to the log.</summary>
-		public void ShowAchievementsUI()
-		{
-			Debug.Log("Social: " + achievements.Count + " achievements reported");
-		}
-
-		/// <summary>There is no screen to show it on; the boards are written to the log.</summary>
-		public void ShowLeaderboardUI()
-		{
-			Debug.Log("Social: " + boards.Count + " leaderboards with scores");
 		}
 
 		private Achievement FindAchievement(string achievementID)

@@ -21,34 +21,9 @@ namespace UnityEngine.SocialPlatforms.Impl
 			Social.Active.Authenticate(this, callback);
 		}
 
-		public string userName
-		{
-			get { return name; }
-		}
-
-		public string id
-		{
-			get { return userId; }
-		}
-
-		public bool isFriend
-		{
-			get { return false; }
-		}
-
 		public bool authenticated
 		{
 			get { return isAuthenticated; }
-		}
-
-		public bool underage
-		{
-			get { return false; }
-		}
-
-		public IUserProfile[] friends
-		{
-			get { return new IUserProfile[0]; }
 		}
 
 		public void SetAuthenticated(bool value)
