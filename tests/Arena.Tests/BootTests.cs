@@ -31,17 +31,6 @@ public class BootTests : GameTest
 		return go.AddComponent<LoadGame>();
 	}
 
-	private static void InitManagers()
-	{
-		GameObject go = new GameObject("InitManagers");
-		go.SetActive(false);
-		InitManagers init = go.AddComponent<InitManagers>();
-		init.GameMngr = (GameObject)Resources.Load("Managers/GameManagers");
-		init.AchievementManager = (GameObject)Resources.Load("Managers/AchievementManager");
-		init.AnimationCurves = (GameObject)Resources.Load("Managers/AnimationCurves");
-		go.SetActive(true);
-	}
-
 	[Fact]
 	public void BootCreatesTheManagersOnceAndLoadsChapterOneAndMain()
 	{

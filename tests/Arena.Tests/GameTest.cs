@@ -22,6 +22,18 @@ public abstract class GameTest : IDisposable
 		PlayerIOClient.BigDB.ResetAll();
 	}
 
+	/// <summary>The boot scene's InitManagers, its three prefabs set before it wakes.</summary>
+	protected static void InitManagers()
+	{
+		GameObject go = new GameObject("InitManagers");
+		go.SetActive(false);
+		InitManagers init = go.AddComponent<InitManagers>();
+		init.GameMngr = (GameObject)Resources.Load("Managers/GameManagers");
+		init.AchievementManager = (GameObject)Resources.Load("Managers/AchievementManager");
+		init.AnimationCurves = (GameObject)Resources.Load("Managers/AnimationCurves");
+		go.SetActive(true);
+	}
+
 	/// <summary>Runs frames of the given length until the given game time has passed.</summary>
 	protected static void Run(float seconds, float frame = 0.02f)
 	{

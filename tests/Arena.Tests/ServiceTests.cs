@@ -23,13 +23,7 @@ public class ServiceTests : GameTest
 		});
 		new GameObject("LoadGame").AddComponent<LoadGame>();
 		new GameObject("InitGame").AddComponent<InitGame>();
-		GameObject go = new GameObject("InitManagers");
-		go.SetActive(false);
-		InitManagers init = go.AddComponent<InitManagers>();
-		init.GameMngr = (GameObject)Resources.Load("Managers/GameManagers");
-		init.AchievementManager = (GameObject)Resources.Load("Managers/AchievementManager");
-		init.AnimationCurves = (GameObject)Resources.Load("Managers/AnimationCurves");
-		go.SetActive(true);
+		InitManagers();
 		new GameObject("PellaLix").AddComponent<PellaLix>();
 		Run(3f);
 	}

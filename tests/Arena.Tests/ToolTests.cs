@@ -92,13 +92,7 @@ public class DevToolTests : GameTest
 {
 	private static void Managers()
 	{
-		GameObject go = new GameObject("InitManagers");
-		go.SetActive(false);
-		InitManagers init = go.AddComponent<InitManagers>();
-		init.GameMngr = (GameObject)Resources.Load("Managers/GameManagers");
-		init.AchievementManager = (GameObject)Resources.Load("Managers/AchievementManager");
-		init.AnimationCurves = (GameObject)Resources.Load("Managers/AnimationCurves");
-		go.SetActive(true);
+		InitManagers();
 		Run(0.1f);
 	}
 
