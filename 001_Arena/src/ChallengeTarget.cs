@@ -15,18 +15,6 @@ public class ChallengeTarget : GameTrigger
 		{
 			return;
 		}
-		if (Sound)
-		{
-			AudioManager.Instance.Play(Sound);
-		}
-		if (PointsPerHit > 0 && PointsManager.Instance)
-		{
-			PointsManager.Instance.AddPoints(PointsPerHit, transform.position);
-		}
-		if (AchievementManager.Instance)
-		{
-			AchievementManager.Instance.OnTargetHit();
-		}
-		trigger();
+		targetHit(Sound, PointsPerHit);
 	}
 }

@@ -39,6 +39,27 @@ public class GameTrigger : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A target hit by Momo: plays sound, gives points where it stands, counts for the
+	/// achievements and fires.
+	/// </summary>
+	protected void targetHit(AudioClip sound, int points)
+	{
+		if (sound)
+		{
+			AudioManager.Instance.Play(sound);
+		}
+		if (points > 0 && PointsManager.Instance)
+		{
+			PointsManager.Instance.AddPoints(points, transform.position);
+		}
+		if (AchievementManager.Instance)
+		{
+			AchievementManager.Instance.OnTargetHit();
+		}
+		trigger();
+	}
+
 	protected static bool isMomo(GameObject other)
 	{
 		return other != null && other.layer == MomoLayer;

@@ -124,26 +124,16 @@ namespace HutongGames.PlayMaker
 		/// <summary>One Update pass: OnUpdate on each unfinished action of the active state.</summary>
 		public void Update()
 		{
-			if (ActiveState == null || busy)
-			{
-				return;
-			}
-			busy = true;
-			pendingState = null;
-			FsmStateAction[] actions = ActiveState.Actions;
-			for (int i = 0; i < actions.Length && pendingState == null; i++)
-			{
-				if (!actions[i].Finished)
-				{
-					actions[i].OnUpdate();
-				}
-			}
-			busy = false;
-			TakeNextTransition();
+			RunPass(false);
 		}
 
 		/// <summary>One FixedUpdate pass: OnFixedUpdate on each unfinished action of the active state.</summary>
 		public void FixedUpdate()
+		{
+			RunPass(true);
+		}
+
+		private void RunPass(bool fixedStep)
 		{
 			if (ActiveState == null || busy)
 			{
@@ -156,7 +146,14 @@ namespace HutongGames.PlayMaker
 			{
 				if (!actions[i].Finished)
 				{
-					actions[i].OnFixedUpdate();
+					if (fixedStep)
+					{
+						actions[i].OnFixedUpdate();
+					}
+					else
+					{
+						actions[i].OnUpdate();
+					}
 				}
 			}
 			busy = false;
