@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -117,7 +118,20 @@ public class Plunger : MonoBehaviour
 		isControlled = false;
 		ball = null;
 		compression = MinCompression;
-		if (SingletonMonoBehaviour<HUDController>.Instance)
+		StartCoroutine(hideSliderAtRest());
+	}
+
+	/// <summary>
+	/// Hiding the slider stops its slide-back, so it is hidden only once the handle is back at
+	/// rest, unless another ball is held in the lane by then.
+	/// </summary>
+	private IEnumerator hideSliderAtRest()
+	{
+		while (slider != null && slider.OutputValue != 0f)
+		{
+			yield return null;
+		}
+		if (!isControlled && SingletonMonoBehaviour<HUDController>.Instance)
 		{
 			SingletonMonoBehaviour<HUDController>.Instance.HideSlider();
 		}

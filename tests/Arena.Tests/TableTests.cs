@@ -82,30 +82,46 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void LettingGoOfTheSliderLaunchesTheBall()
+	public void LettingGoOfTheSliderLaunchesTheBallAndTheHandleRestsBeforeTheNextBall()
 	{
+		Level();
 		Plunger plunger = NewPlunger();
-		SphereCollider ball = NewBall(2f);
+		HUDController hud = new GameObject("HUD").AddComponent<HUDController>();
+		hud.PointsText = new GameObject("Points").AddComponent<UILabel>();
+		hud.TimeText = new GameObject("Time").AddComponent<UILabel>();
+		hud.AnchorLeft = new GameObject("AnchorLeft");
+		hud.AnchorRight = new GameObject("AnchorRight");
+		hud.PlungerFlash = hud.gameObject.AddComponent<Animation>();
 		PlungerSlider slider = new GameObject("Slider").AddComponent<PlungerSlider>();
+		hud.Slider = slider.gameObject;
 		slider.fill = new GameObject("Fill").AddComponent<UITiledSprite>();
 		slider.SlideBackCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
 		Engine.Step(0.02f);
-		plunger.SendMessage("OnTriggerEnter", ball);
-		Assert.True(plunger.IsControlled);
 
-		slider.SendMessage("OnPress", true);
-		slider.SendMessage("OnDrag", new Vector2(0f, -100f));
-		Run(0.1f);
-		float pull = slider.OutputValue;
-		Assert.InRange(pull, 0.1f, 0.9f);
-		slider.SendMessage("OnPress", false);
+		// A full pull on the first ball, a short one on the second.
+		foreach (float drag in new float[] { -1000f, -100f })
+		{
+			SphereCollider ball = NewBall(2f);
+			plunger.SendMessage("OnTriggerEnter", ball);
+			Assert.True(plunger.IsControlled);
+			Engine.Step(0.02f);
+			Assert.True(slider.gameObject.activeSelf);
 
-		Assert.False(plunger.IsControlled);
-		Vector3 expected = plunger.transform.forward * plunger.ShootForce * Mathf.Lerp(plunger.MinCompression, plunger.MaxCompression, pull);
-		Assert.Equal(expected.x, ball.rigidbody.velocity.x, 3);
-		Assert.Equal(0f, ball.rigidbody.velocity.z, 3);
-		Run(1.5f);
-		Assert.Equal(0f, slider.OutputValue);
+			slider.SendMessage("OnPress", true);
+			slider.SendMessage("OnDrag", new Vector2(0f, drag));
+			Run(0.1f);
+			float pull = slider.OutputValue;
+			Assert.InRange(pull, drag < -500f ? 1f : 0.1f, drag < -500f ? 1f : 0.9f);
+			slider.SendMessage("OnPress", false);
+
+			Assert.False(plunger.IsControlled);
+			Vector3 expected = plunger.transform.forward * plunger.ShootForce * Mathf.Lerp(plunger.MinCompression, plunger.MaxCompression, pull);
+			Assert.Equal(expected.x, ball.rigidbody.velocity.x, 3);
+			Assert.Equal(0f, ball.rigidbody.velocity.z, 3);
+			Run(1.5f);
+			Assert.Equal(0f, slider.OutputValue);
+			Assert.False(slider.gameObject.activeSelf);
+		}
 	}
 
 	[Fact]
