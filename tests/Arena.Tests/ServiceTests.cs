@@ -231,24 +231,41 @@ public class ServiceTests : GameTest
 		Assert.Null(sound.Play(loop, true, by[0]));
 	}
 
-	[Fact]
-	public void TheMenuTogglesSlideOutAndSwitchMusicAndSoundMute()
+	// The title screen with its options menu, the music and sound toggles in it.
+	private static StartScreenController TitleScreen()
 	{
 		Object.Instantiate(Resources.Load("Managers/GameManagers"));
+		StartScreenController screen = new GameObject("StartScreen").AddComponent<StartScreenController>();
 		GameObject menu = new GameObject("Options");
 		UISlideoutToggle options = menu.AddComponent<UISlideoutToggle>();
 		options.Background = Add<UISprite>(menu, "Background");
 		options.outAnimation = new AnimationClip { name = "Out", length = 0.3f };
 		options.inAnimation = new AnimationClip { name = "In", length = 0.3f };
 		options.openSpriteName = "open";
-		UIToggle musicToggle = Add<UIToggle>(menu, "Music");
-		UIToggleWithMessage soundToggle = Add<UIToggleWithMessage>(menu, "Sound");
-		foreach (UIToggle t in new UIToggle[] { musicToggle, soundToggle })
+		screen.MusicToggle = Add<UIToggle>(menu, "Music");
+		screen.SoundToggle = Add<UIToggleWithMessage>(menu, "Sound");
+		foreach (UIToggle t in new UIToggle[] { screen.MusicToggle, screen.SoundToggle })
 		{
 			t.Target = Add<UISprite>(t.gameObject, "Icon");
 			t.ButtonSprites = new ButtonSprite[] { new ButtonSprite { UnpressedName = "on" }, new ButtonSprite { UnpressedName = "off" } };
 		}
-		options.slideoutObjects = new GameObject[] { musicToggle.gameObject, soundToggle.gameObject };
+		options.slideoutObjects = new GameObject[] { screen.MusicToggle.gameObject, screen.SoundToggle.gameObject };
+		return screen;
+	}
+
+	// A click as NGUI delivers it: press and release on the toggle, then its button message to the screen.
+	private static void Click(UIToggle toggle, string message)
+	{
+		toggle.SendMessage("OnPress", true);
+		toggle.SendMessage("OnPress", false);
+		StartScreenController.Instance.SendMessage(message);
+	}
+
+	[Fact]
+	public void TheMenuTogglesSlideOutAndSwitchMusicAndSoundMute()
+	{
+		StartScreenController screen = TitleScreen();
+		UISlideoutToggle options = (UISlideoutToggle)Object.FindObjectOfType(typeof(UISlideoutToggle));
 		int toggled = 0;
 		options.Toggle += delegate { toggled++; };
 		Run(0.1f);
@@ -257,25 +274,31 @@ public class ServiceTests : GameTest
 		Run(1f);
 		Assert.Equal(1, toggled);
 		Assert.Equal("open", options.Background.spriteName);
-		Assert.True(soundToggle.gameObject.activeSelf);
+		Assert.True(screen.SoundToggle.gameObject.activeSelf);
 		GameObject popUp = new GameObject("PopUp");
 		popUp.AddComponent<UIPopUp>().alphaAnimation = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
 		Add<UILabel>(popUp, "Text");
 		Add<UISprite>(popUp, "BG");
-		soundToggle.PopUpPrefab = popUp;
-		soundToggle.Messages = new string[] { "Sound on", "Sound off" };
-		MusicPlayer.Instance.Mute = musicToggle.ToggleBoolClick();
-		musicToggle.SendMessage("OnPress", false);
-		AudioManager.Instance.Mute = soundToggle.ToggleBoolClick();
+		((UIToggleWithMessage)screen.SoundToggle).PopUpPrefab = popUp;
+		((UIToggleWithMessage)screen.SoundToggle).Messages = new string[] { "Sound on", "Sound off" };
+		Click(screen.MusicToggle, "OnMusicClicked");
+		Click(screen.SoundToggle, "OnSoundClicked");
 		Assert.True(MusicPlayer.Instance.Mute);
 		Assert.True(AudioManager.Instance.Mute);
-		Assert.Equal("off", musicToggle.Target.spriteName);
 		Run(0.1f);
 		Assert.Contains(Object.FindObjectsOfType<UILabel>(), delegate(UILabel l) { return l.text == "Sound off"; });
-		AudioManager.Instance.Mute = soundToggle.ToggleBoolClick();
-		Assert.False(AudioManager.Instance.Mute);
 		options.SendMessage("OnPress", true);
 		Run(1f);
-		Assert.False(soundToggle.gameObject.activeSelf);
+		Assert.False(screen.SoundToggle.gameObject.activeSelf);
+
+		// After a restart the toggles show the kept state, and a click switches it back.
+		Engine.Reset();
+		screen = TitleScreen();
+		Run(0.1f);
+		Assert.True(MusicPlayer.Instance.Mute);
+		Assert.Equal(1, screen.MusicToggle.toggleValue);
+		Assert.Equal(1, screen.SoundToggle.toggleValue);
+		Click(screen.MusicToggle, "OnMusicClicked");
+		Assert.False(MusicPlayer.Instance.Mute);
 	}
 }
