@@ -243,11 +243,18 @@ public class BossTests : GameTest
 		Character momo = new GameObject("MomoWithAnims").AddComponent<Character>();
 		momo.transform.parent = visual.transform;
 		momo.Name = "Momo";
+		Character cyvitra = new GameObject("CyvitraWithAnims").AddComponent<Character>();
+		cyvitra.transform.parent = visual.transform;
+		cyvitra.Name = "Cyvitra";
 		Dialogue line = new Dialogue();
 		line.Lines = new string[] { "Where is Fry?" };
 		line.TextDuration = new float[] { 1f };
 		line.TextDelay = 0.2f;
-		Fsm fsm = Fsm(panel, State("Talk", line, "FINISHED", "Done"), State("Done", null));
+		Dialogue reply = new Dialogue();
+		reply.Character = cyvitra;
+		reply.Lines = new string[] { "Gone." };
+		reply.TextDuration = new float[] { 1f };
+		Fsm fsm = Fsm(panel, State("Talk", line, "FINISHED", "Reply"), State("Reply", reply, "FINISHED", "Done"), State("Done", null));
 		Run(0.1f);
 		Assert.False(dialog.isDialogActive);
 
@@ -256,6 +263,11 @@ public class BossTests : GameTest
 		Assert.Equal("Momo", dialog.characterName.text);
 		Assert.Equal("Where is Fry?", dialog.dialogText.text);
 		Assert.Equal("Talk", fsm.ActiveStateName);
+
+		Run(0.7f);
+		Assert.Equal("Reply", fsm.ActiveStateName);
+		Assert.Equal("Cyvitra", dialog.characterName.text);
+		Assert.Equal("Gone.", dialog.dialogText.text);
 
 		Run(1f);
 		Assert.Equal("Done", fsm.ActiveStateName);
