@@ -82,15 +82,10 @@ public class EnemyTests : GameTest
 	[InlineData(false)]
 	public void AConfusedOwlBeatenByMomoDropsStarsThatMustAllBePickedUp(bool pickAll)
 	{
-		GameObject managers = new GameObject("GameManagers");
-		managers.AddComponent<GameManager>();
-		managers.AddComponent<ProgressionManager>();
-		ChallengeManager challenges = Child<ChallengeManager>(managers, "ChallengeManager");
-		OwlStarsChallenge challenge = Child<OwlStarsChallenge>(challenges.gameObject, "OwlStars");
-		challenge.ID = 121;
-		challenge.Rank = 1;
-		challenge.LevelID = LevelName.Loki;
-		challenge.UpdateString = "{0} stars left";
+		Object.Instantiate(Resources.Load("Managers/GameManagers"));
+		Engine.Step(0.02f);
+		ChallengeManager challenges = ChallengeManager.Instance;
+		OwlStarsChallenge challenge = ActiveChallenge<OwlStarsChallenge>(LevelName.Ironman);
 		Collider ball = Ball(Vector3.zero);
 		GameObject star;
 		Inactive<LootStar>("LootStar", out star).gameObject.AddComponent<SphereCollider>().isTrigger = true;
@@ -98,7 +93,7 @@ public class EnemyTests : GameTest
 		owl.LootPrefab = star;
 		owl.MaxLoot = 2;
 		owl.UpForce = 10f;
-		challenges.OnLevelStart((ScoreLevel)GameManager.Instance.GetLevel(LevelName.Loki));
+		challenges.OnLevelStart(challenges.GetLevel(LevelName.Ironman));
 		Run(0.1f);
 
 		owl.BeginConfusion();

@@ -34,6 +34,21 @@ public abstract class GameTest : IDisposable
 		go.SetActive(true);
 	}
 
+	/// <summary>
+	/// The level's challenges completed in rank order, as a player would, until the one of the
+	/// given type is the active one.
+	/// </summary>
+	protected static T ActiveChallenge<T>(LevelName name) where T : Challenge
+	{
+		ChallengeManager challenges = ChallengeManager.Instance;
+		ScoreLevel level = challenges.GetLevel(name);
+		while (!(challenges.ActiveChallenge(level) is T))
+		{
+			challenges.CompleteChallenge(challenges.ActiveChallenge(level));
+		}
+		return (T)challenges.ActiveChallenge(level);
+	}
+
 	/// <summary>Runs frames of the given length until the given game time has passed.</summary>
 	protected static void Run(float seconds, float frame = 0.02f)
 	{

@@ -6,18 +6,13 @@ public class TablePartsTests : GameTest
 {
 	private readonly PointsManager points;
 	private readonly HUDController hud;
-	private readonly Transform challenges;
 	private readonly SphereCollider ball;
 
-	// The managers as the GameManagers prefab holds them, a level's managers and HUD, and the ball.
+	// The boot scene's manager prefabs, a level's managers and HUD, and the ball.
 	public TablePartsTests()
 	{
-		GameObject managers = new GameObject("GameManagers");
-		managers.AddComponent<GameManager>();
-		managers.AddComponent<ProgressionManager>();
-		managers.AddComponent<AudioManager>();
+		UnityEngine.Object.Instantiate(Resources.Load("Managers/GameManagers"));
 		UnityEngine.Object.Instantiate(Resources.Load("Managers/AchievementManager"));
-		challenges = Add<ChallengeManager>("ChallengeManager", managers.transform).transform;
 		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(LevelName.Superman);
 		GameObject level = new GameObject("Level");
 		points = level.AddComponent<PointsManager>();
@@ -43,21 +38,18 @@ public class TablePartsTests : GameTest
 		return go.AddComponent<T>();
 	}
 
-	private T AddChallenge<T>(string update) where T : Challenge
+	// The level whose data holds the challenge under test, brought to that challenge's rank.
+	private static T AddChallenge<T>(LevelName level) where T : Challenge
 	{
-		T challenge = Add<T>(typeof(T).Name, challenges);
-		challenge.ID = 11;
-		challenge.Rank = 1;
-		challenge.LevelID = LevelName.Superman;
-		challenge.Briefing = "{0}";
-		challenge.UpdateString = update;
-		return challenge;
+		Engine.Step(0.02f);
+		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(level);
+		return ActiveChallenge<T>(level);
 	}
 
 	private static bool LevelCompleted(Challenge challenge)
 	{
 		ChallengeManager.Instance.OnLevelCompleted();
-		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), 11) >= 0);
+		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), challenge.ID) >= 0);
 		return challenge.Completed;
 	}
 
@@ -210,7 +202,7 @@ public class TablePartsTests : GameTest
 	[Fact]
 	public void BlocksScoreAndBreakAfterTheirAnimationAndBreakingAllCompletesTheChallenge()
 	{
-		DestroyAllBlocksChallenge challenge = AddChallenge<DestroyAllBlocksChallenge>("{0} blocks left");
+		DestroyAllBlocksChallenge challenge = AddChallenge<DestroyAllBlocksChallenge>(LevelName.Wolverine);
 		BreakableBlock[] blocks = new BreakableBlock[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -268,12 +260,11 @@ public class TablePartsTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(2, true)]
-	[InlineData(3, false)]
+	[InlineData(50, true)]
+	[InlineData(51, false)]
 	public void EfficiencyCountsOneShotPerFlipWithTheBallOnTheFlipper(int shots, bool completed)
 	{
-		EfficiencyChallenge challenge = AddChallenge<EfficiencyChallenge>("{0} shots left");
-		challenge.targetAmount = 2;
+		EfficiencyChallenge challenge = AddChallenge<EfficiencyChallenge>(LevelName.Superman);
 		Flipper left = NewFlipper(FlipperDirection.Left);
 		Run(0.1f);
 		points.StartPointsCounter();
@@ -298,7 +289,7 @@ public class TablePartsTests : GameTest
 	[InlineData(FlipperDirection.Right, false)]
 	public void LeftFlipperTargetsFailsWhenATargetIsHitOffTheRightFlipper(FlipperDirection last, bool completed)
 	{
-		LeftFlipperTargets challenge = AddChallenge<LeftFlipperTargets>(null);
+		LeftFlipperTargets challenge = AddChallenge<LeftFlipperTargets>(LevelName.Superman);
 		Target[] targets = { Add<Target>("Target0", null), Add<Target>("Target1", null) };
 		Flipper left = NewFlipper(FlipperDirection.Left);
 		Flipper right = NewFlipper(FlipperDirection.Right);

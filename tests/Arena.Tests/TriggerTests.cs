@@ -16,36 +16,25 @@ public class TriggerTests : GameTest
 		ball = momo.AddComponent<SphereCollider>();
 	}
 
-	// The managers as the GameManagers prefab holds them, with the challenge under test as Superman's first.
-	private static T AddChallenge<T>(string briefing, string update) where T : Challenge
+	// The managers as the GameManagers prefab holds them, on the level whose data holds the challenge under test.
+	private static T AddChallenge<T>(LevelName level) where T : Challenge
 	{
-		GameObject managers = new GameObject("GameManagers");
-		managers.AddComponent<GameManager>();
-		managers.AddComponent<ProgressionManager>();
-		GameObject challenges = new GameObject("ChallengeManager");
-		challenges.transform.parent = managers.transform;
-		challenges.AddComponent<ChallengeManager>();
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.parent = challenges.transform;
-		T challenge = go.AddComponent<T>();
-		challenge.ID = 11;
-		challenge.Rank = 1;
-		challenge.LevelID = LevelName.Superman;
-		challenge.Briefing = briefing;
-		challenge.UpdateString = update;
-		return challenge;
+		UnityEngine.Object.Instantiate(Resources.Load("Managers/GameManagers"));
+		Engine.Step(0.02f);
+		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(level);
+		return ActiveChallenge<T>(level);
 	}
 
 	private static void StartLevel()
 	{
-		ChallengeManager.Instance.OnLevelStart((ScoreLevel)GameManager.Instance.GetLevel(LevelName.Superman));
+		ChallengeManager.Instance.OnLevelStart((ScoreLevel)GameManager.Instance.CurrentLevel);
 		Run(0.1f);
 	}
 
 	private static bool CompleteLevel(Challenge challenge)
 	{
 		ChallengeManager.Instance.OnLevelCompleted();
-		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), 11) >= 0);
+		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), challenge.ID) >= 0);
 		return challenge.Completed;
 	}
 
@@ -65,7 +54,7 @@ public class TriggerTests : GameTest
 		{
 			stars.Add(Add<Star>("Star" + i, "Untagged"));
 		}
-		GetAllStarsChallenge challenge = AddChallenge<GetAllStarsChallenge>("Pick up {0} stars", "{0} stars left");
+		GetAllStarsChallenge challenge = AddChallenge<GetAllStarsChallenge>(LevelName.Silversurfer);
 		StartLevel();
 		Collider guard = new GameObject("Guard").AddComponent<SphereCollider>();
 		foreach (Star star in stars)
@@ -94,7 +83,7 @@ public class TriggerTests : GameTest
 		{
 			gates.Add(Add<PassTroughTrigger>("Gate" + i, "Slalom Trigger"));
 		}
-		SlalomChallenge challenge = AddChallenge<SlalomChallenge>("Slalom", "{0} gates left");
+		SlalomChallenge challenge = AddChallenge<SlalomChallenge>(LevelName.Silversurfer);
 		StartLevel();
 		gates[0].SendMessage("OnTriggerEnter", ball);
 		gates[1].SendMessage("OnTriggerEnter", ball);
@@ -121,7 +110,7 @@ public class TriggerTests : GameTest
 		Lootbox box = boxObject.AddComponent<Lootbox>();
 		box.LootPrefab = lootStar;
 		box.MaxStars = 2;
-		GolddiggerChallenge challenge = AddChallenge<GolddiggerChallenge>("Dig", "{0} stars left");
+		GolddiggerChallenge challenge = AddChallenge<GolddiggerChallenge>(LevelName.Catwoman);
 		StartLevel();
 		for (int i = 0; i < 3; i++)
 		{
