@@ -83,7 +83,6 @@ public class EnemyTests : GameTest
 	public void AConfusedOwlBeatenByMomoDropsStarsThatMustAllBePickedUp(bool pickAll)
 	{
 		Object.Instantiate(Resources.Load("Managers/GameManagers"));
-		Engine.Step(0.02f);
 		ChallengeManager challenges = ChallengeManager.Instance;
 		OwlStarsChallenge challenge = ActiveChallenge<OwlStarsChallenge>(LevelName.Ironman);
 		Collider ball = Ball(Vector3.zero);

@@ -35,11 +35,14 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// The level's challenges completed in rank order, as a player would, until the one of the
-	/// given type is the active one.
+	/// After a frame (the ChallengeManager gathers its challenges in Start), the level is made the
+	/// current one and its challenges are completed in rank order, as a player would, until the one
+	/// of the given type is the active one.
 	/// </summary>
 	protected static T ActiveChallenge<T>(LevelName name) where T : Challenge
 	{
+		Engine.Step(0.02f);
+		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(name);
 		ChallengeManager challenges = ChallengeManager.Instance;
 		ScoreLevel level = challenges.GetLevel(name);
 		while (!(challenges.ActiveChallenge(level) is T))
@@ -47,6 +50,14 @@ public abstract class GameTest : IDisposable
 			challenges.CompleteChallenge(challenges.ActiveChallenge(level));
 		}
 		return (T)challenges.ActiveChallenge(level);
+	}
+
+	/// <summary>Ends the level through the ChallengeManager; the challenge's result is saved with it.</summary>
+	protected static bool LevelCompleted(Challenge challenge)
+	{
+		ChallengeManager.Instance.OnLevelCompleted();
+		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), challenge.ID) >= 0);
+		return challenge.Completed;
 	}
 
 	/// <summary>Runs frames of the given length until the given game time has passed.</summary>

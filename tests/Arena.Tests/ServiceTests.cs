@@ -279,8 +279,9 @@ public class ServiceTests : GameTest
 		popUp.AddComponent<UIPopUp>().alphaAnimation = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
 		Add<UILabel>(popUp, "Text");
 		Add<UISprite>(popUp, "BG");
-		((UIToggleWithMessage)screen.SoundToggle).PopUpPrefab = popUp;
-		((UIToggleWithMessage)screen.SoundToggle).Messages = new string[] { "Sound on", "Sound off" };
+		UIToggleWithMessage soundToggle = (UIToggleWithMessage)screen.SoundToggle;
+		soundToggle.PopUpPrefab = popUp;
+		soundToggle.Messages = new string[] { "Sound on", "Sound off" };
 		Click(screen.MusicToggle, "OnMusicClicked");
 		Click(screen.SoundToggle, "OnSoundClicked");
 		Assert.True(MusicPlayer.Instance.Mute);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -36,21 +35,6 @@ public class TablePartsTests : GameTest
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		return go.AddComponent<T>();
-	}
-
-	// The level whose data holds the challenge under test, brought to that challenge's rank.
-	private static T AddChallenge<T>(LevelName level) where T : Challenge
-	{
-		Engine.Step(0.02f);
-		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(level);
-		return ActiveChallenge<T>(level);
-	}
-
-	private static bool LevelCompleted(Challenge challenge)
-	{
-		ChallengeManager.Instance.OnLevelCompleted();
-		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), challenge.ID) >= 0);
-		return challenge.Completed;
 	}
 
 	private Flipper NewFlipper(FlipperDirection direction)
@@ -202,7 +186,7 @@ public class TablePartsTests : GameTest
 	[Fact]
 	public void BlocksScoreAndBreakAfterTheirAnimationAndBreakingAllCompletesTheChallenge()
 	{
-		DestroyAllBlocksChallenge challenge = AddChallenge<DestroyAllBlocksChallenge>(LevelName.Wolverine);
+		DestroyAllBlocksChallenge challenge = ActiveChallenge<DestroyAllBlocksChallenge>(LevelName.Wolverine);
 		BreakableBlock[] blocks = new BreakableBlock[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -264,7 +248,7 @@ public class TablePartsTests : GameTest
 	[InlineData(51, false)]
 	public void EfficiencyCountsOneShotPerFlipWithTheBallOnTheFlipper(int shots, bool completed)
 	{
-		EfficiencyChallenge challenge = AddChallenge<EfficiencyChallenge>(LevelName.Superman);
+		EfficiencyChallenge challenge = ActiveChallenge<EfficiencyChallenge>(LevelName.Superman);
 		Flipper left = NewFlipper(FlipperDirection.Left);
 		Run(0.1f);
 		points.StartPointsCounter();
@@ -289,7 +273,7 @@ public class TablePartsTests : GameTest
 	[InlineData(FlipperDirection.Right, false)]
 	public void LeftFlipperTargetsFailsWhenATargetIsHitOffTheRightFlipper(FlipperDirection last, bool completed)
 	{
-		LeftFlipperTargets challenge = AddChallenge<LeftFlipperTargets>(LevelName.Superman);
+		LeftFlipperTargets challenge = ActiveChallenge<LeftFlipperTargets>(LevelName.Superman);
 		Target[] targets = { Add<Target>("Target0", null), Add<Target>("Target1", null) };
 		Flipper left = NewFlipper(FlipperDirection.Left);
 		Flipper right = NewFlipper(FlipperDirection.Right);

@@ -20,8 +20,6 @@ public class TriggerTests : GameTest
 	private static T AddChallenge<T>(LevelName level) where T : Challenge
 	{
 		UnityEngine.Object.Instantiate(Resources.Load("Managers/GameManagers"));
-		Engine.Step(0.02f);
-		GameManager.Instance.CurrentLevel = GameManager.Instance.GetLevel(level);
 		return ActiveChallenge<T>(level);
 	}
 
@@ -29,13 +27,6 @@ public class TriggerTests : GameTest
 	{
 		ChallengeManager.Instance.OnLevelStart((ScoreLevel)GameManager.Instance.CurrentLevel);
 		Run(0.1f);
-	}
-
-	private static bool CompleteLevel(Challenge challenge)
-	{
-		ChallengeManager.Instance.OnLevelCompleted();
-		Assert.Equal(challenge.Completed, Array.IndexOf(ProgressionManager.Instance.GetCompletedChallenges(), challenge.ID) >= 0);
-		return challenge.Completed;
 	}
 
 	private static T Add<T>(string name, string tag) where T : Component
@@ -69,7 +60,7 @@ public class TriggerTests : GameTest
 		}
 		Assert.True(stars[2].HasBeenPickedUp);
 		Assert.False(stars[2].gameObject.activeSelf);
-		Assert.True(CompleteLevel(challenge));
+		Assert.True(LevelCompleted(challenge));
 	}
 
 	[Theory]
@@ -95,7 +86,7 @@ public class TriggerTests : GameTest
 		Assert.True(gates[1].IsTriggered);
 		Assert.False(gates[2].IsTriggered);
 		gates[2].SendMessage("OnTriggerEnter", ball);
-		Assert.Equal(!takeStar, CompleteLevel(challenge));
+		Assert.Equal(!takeStar, LevelCompleted(challenge));
 	}
 
 	[Fact]
@@ -126,7 +117,7 @@ public class TriggerTests : GameTest
 		}
 		Assert.Equal(2, box.NumberOfStarsPickedUp);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<LootStar>());
-		Assert.True(CompleteLevel(challenge));
+		Assert.True(LevelCompleted(challenge));
 	}
 
 	[Fact]
