@@ -17,9 +17,9 @@ public class ApplyiPhoneSettings : MonoBehaviour {
 
 	private void LockPhoneSettings()
 	{
-		// A timeout of 0 is SleepTimeout.NeverSleep, so the screen stays on. With all autorotation
-		// turned off, the current orientation stays fixed.
-		Screen.sleepTimeout = 0;
+		// NeverSleep keeps the screen on. With all autorotation turned off, the current orientation
+		// stays fixed.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Screen.autorotateToPortrait = false;
 		Screen.autorotateToPortraitUpsideDown = false;
 		Screen.autorotateToLandscapeLeft = false;

@@ -49,7 +49,7 @@ public class ArenaVictoryPanelController : UIPanelController<ArenaVictoryPanelCo
     {
         // Separate host object so the count-up coroutines can be stopped all at once without
         // stopping victorySequence on this object.
-        coroutineHelper = new GameObject("arenaCoroutineHelper").AddComponent<MonoBehaviour>();
+        coroutineHelper = new GameObject("arenaCoroutineHelper").AddComponent<CoroutineObject>();
     }
 
     void Update()
@@ -278,7 +278,7 @@ public class ArenaVictoryPanelController : UIPanelController<ArenaVictoryPanelCo
         okAndSkipButton.normalSprite = oKSpriteName1;
         okAndSkipButton.hoverSprite = oKSpriteName1;
         okAndSkipButton.pressedSprite = oKSpriteName1;
-        okAndSkipButton.target.name = oKSpriteName1;
+        okAndSkipButton.target.spriteName = oKSpriteName1;
         okAndSkipButton.UpdateImage();
 
         //Set points

@@ -29,6 +29,7 @@ public class Bomb : MonoBehaviour
 	
 	void OnEnable()
 	{
+		harmless = false;
 		StartCoroutine(Shoot());
 	}
 	
@@ -98,8 +99,7 @@ public class Bomb : MonoBehaviour
 		
 		// activate explosion
 		Explosion.SetRecursivelyActive(true);
-		// Adds 2.5 units on every detonation and nothing here moves it back, so repeated cycles
-		// keep raising the explosion.
+		// Raised 2.5 units for this detonation and lowered again once it is over.
 		Explosion.transform.position += Vector3.up * 2.5f;
 		exploding = true;
 		
@@ -149,6 +149,7 @@ public class Bomb : MonoBehaviour
 		// deactivate explosion
 		yield return new WaitForSeconds(1f);
 		Explosion.SetRecursivelyActive(false);
+		Explosion.transform.position -= Vector3.up * 2.5f;
 		exploding = false;
 		
 		// reset the bomb
@@ -161,7 +162,7 @@ public class Bomb : MonoBehaviour
 	public void DisableBomb()
 	{
 		// Mid-explosion the coroutine keeps running so the bomb still resets; it only stops
-		// hurting the ball.
+		// hurting the ball until it is enabled again.
 		if (exploding)
 		{
 			harmless = true;

@@ -40,9 +40,6 @@ public class BreakableBlock : GameTrigger
 		// Direkt check mit versteckten Wänden bzw. Momo versagt nämlich bei OnCollisionEnter
 		if(!IgnoreMomo || !(collider.layer == 8)) // Youngster
 		{
-			// Disabled on every counted hit. Only Reset turns it back on.
-			_localCollider.enabled = false;
-			
 			PointsManager.Instance.AddPoints(PointsPerHit, collision.contacts[0].point);
 			this.playAudio();
 			
@@ -51,6 +48,8 @@ public class BreakableBlock : GameTrigger
 			// Uses equality, so hits past HitsTillBreak never replay the break.
 			if(CurrentHits == HitsTillBreak)
 			{
+				// Disabled once the block breaks. Only Reset turns it back on.
+				_localCollider.enabled = false;
 				// Wenn die Animation abgespielt ist, dann schalte das Objekt ab			
 				trigger();
 				AnimFinished = false;
@@ -88,7 +87,7 @@ public class BreakableBlock : GameTrigger
 		{
 			this.soundIndex = UnityEngine.Random.Range(0, this.Sounds.Length);
 		}
-		else if(PlayMode == SoundPlayMode.Sequential)
+		else if(PlayMode == SoundPlayMode.Sequential && this.Sounds.Length > 0)
 		{
 			this.soundIndex = (this.soundIndex + 1) % this.Sounds.Length;
 		}

@@ -62,9 +62,9 @@ public class ChallengeCompleteController : UIPanelController<ChallengeCompleteCo
             CompleteIcons[c.Rank-1].enabled = c.Completed;
 
             // The "new" marker comes from the challenge completed this level, not from c, so every
-            // pass lights the same slot.
-            int _rank = completedChallenge.Rank;
-            if (_rank < 6)
+            // pass lights the same slot; with none completed this level no slot is marked new.
+            int _rank = completedChallenge != null ? completedChallenge.Rank : 0;
+            if (_rank > 0 && _rank < 6)
             {
                 newIcons[_rank-1].enabled = true;
             }

@@ -22,10 +22,10 @@ public class DestroyMultipleBlocksChallenge : Challenge {
 			blocks.Add(b);
 		}
 		// Blocks under the StalactiteGroup, including inactive ones, are added first, then every
-		// active block in the scene. An active block under the group ends up in the list twice, so
-		// it is subscribed twice and one break counts as two.
+		// other active block in the scene, so each block is subscribed once.
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(BreakableBlock))) {
-			blocks.Add((BreakableBlock)o);
+			if (!blocks.Contains((BreakableBlock)o))
+				blocks.Add((BreakableBlock)o);
 		}
 		foreach (BreakableBlock bb in blocks) {
 			bb.Triggered += new TriggerEvent(onBlockBroke);

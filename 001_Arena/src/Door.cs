@@ -160,7 +160,8 @@ public class Door : SingletonMonoBehaviour<Door>
 			{
 				coll.enabled = true;
 			}
-			anim[animationClips[currentClip].name].speed = animationSpeedScalar;
+			// Clips that are longer than the opening time play faster, so each ends within its wait.
+			anim[animationClips[currentClip].name].speed = 1f / animationSpeedScalar;
 			anim.Play(animationClips[currentClip].name);
 			if (currentClip < audioClips.Length && !silent)
 			{

@@ -128,7 +128,7 @@ public class Fry : SingletonMonoBehaviour<Fry> {
 	
 	public void StopFryAttack() {
 		// An infinite timer ends waitForTimer on its next check, and leaving the attacking states
-		// ends PlayAttackSounds.
+		// ends PlayAttackSounds; a stop during the wind-up ends the attack before it begins.
 		timer = float.PositiveInfinity;
 		State = FryState.Following;
 	}
@@ -137,6 +137,8 @@ public class Fry : SingletonMonoBehaviour<Fry> {
 		
 		enrage();
 		yield return new WaitForSeconds(1);
+		if (State != FryState.Enraged)
+			yield break;
 		
 		State = FryState.AttackingGuard;
 		attack(OwlFight);
@@ -152,6 +154,8 @@ public class Fry : SingletonMonoBehaviour<Fry> {
 	IEnumerator attackCommander() {
 		enrage();
 		yield return new WaitForSeconds(1);
+		if (State != FryState.Enraged)
+			yield break;
 		
 		State = FryState.AttackingBoss;
 		attack(KutonFight);

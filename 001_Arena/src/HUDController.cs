@@ -251,18 +251,19 @@ public class HUDController : UIPanelController<HUDController>
 
     public void ActivateBossBar(BossBarType type)
     {
-        // Activating the type already shown does nothing, so the bar does not slide again.
+        // Activating the type already shown does nothing, so the bar does not slide again. The
+        // coroutine reads barType before its first yield, so it is changed only after the start.
         if (barType != type) {
-            barType = type;
             StartCoroutine(bossBar(type, true));
+            barType = type;
         }
     }
 
     public void DeactivateBossBar()
     {
         if (barType != BossBarType.None) {
-            barType = BossBarType.None;
             StartCoroutine(bossBar(barType, false));
+            barType = BossBarType.None;
         }
     }
 

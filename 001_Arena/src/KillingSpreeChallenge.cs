@@ -44,9 +44,9 @@ public class KillingSpreeChallenge : Challenge
 	
 	public override void UpdateChallenge ()
 	{
-		// Nothing is checked while the timer is paused or after failure. This override never calls
-		// base.UpdateChallenge.
-		if (PointsManager.Instance && !( PointsManager.Instance.IsTimerPaused || challengeFailed )) {
+		// Nothing is checked while the timer is paused or after failure or completion. This
+		// override never calls base.UpdateChallenge.
+		if (PointsManager.Instance && !( PointsManager.Instance.IsTimerPaused || challengeFailed || challengeCompleted )) {
 			if (PointsManager.Instance.PlayTime - timeOfLastKill > MaxTimeBetweenKills) {
 				challengeFailed = true;
 				Debug.Log("fail");	

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fails if any target is hit while the last flipper touched was a right one. Completes after as
-/// many hits as there are targets.
+/// many hits as there are targets. Once it has failed or completed, later hits change nothing.
 /// </summary>
 public class LeftFlipperTargets : Challenge
 {
@@ -34,6 +34,8 @@ public class LeftFlipperTargets : Challenge
 	
 	void OnTargetHit (GameTrigger trigger, EventArgs args)
 	{
+		if (challengeFailed || challengeCompleted)
+			return;
 		if (GameManager.Instance.LastContactedFlipper.Direction == FlipperDirection.Right) {
 			challengeFailed = true;
 			SetChallengeText(FailedString);

@@ -7,18 +7,17 @@ public static class ListP {
 	
 	/// <summary>
 	/// Fisher-Yates shuffle using crypto random bytes. Rejection keeps k uniform, for example n=10
-	/// accepts only bytes below 250. Since a single byte is used, lists longer than 255 items never
-	/// terminate.
+	/// accepts only values below 4294967290; four bytes a draw serve lists of any length.
 	/// </summary>
 	public static void Shuffle<T>(this IList<T> list)  
 	{  
 		RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();  
 		int n = list.Count;  
 		while (n > 1) {  
-			byte[] box = new byte[1];  
+			byte[] box = new byte[4];  
 			do provider.GetBytes(box);  
-			while (!(box[0] < n * (Byte.MaxValue / n)));  
-			int k = (box[0] % n);  
+			while (!(BitConverter.ToUInt32(box, 0) < (uint)n * (UInt32.MaxValue / (uint)n)));  
+			int k = (int)(BitConverter.ToUInt32(box, 0) % (uint)n);  
 			n--;  
 			T value = list[k];  
 			list[k] = list[n];  

@@ -58,7 +58,7 @@ public class LokiVictoryPanelController : UIPanelController<LokiVictoryPanelCont
 	
 
 	private void Start() {
-        coroutineHelper = new GameObject("LokiCoroutineHelper").AddComponent<MonoBehaviour>();
+        coroutineHelper = new GameObject("LokiCoroutineHelper").AddComponent<CoroutineObject>();
 	}
 
 	/// <summary>

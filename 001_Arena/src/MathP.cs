@@ -16,7 +16,7 @@ public static class MathP
     public static float PointToLineDistance(Vector2 Point, Vector2 LineStart, Vector2 LineEnd)
     {
         //http://mathworld.wolfram.com/Point-LineDistance2-Dimensional.html
-        return ((LineEnd.x - LineStart.x) * (LineStart.y - Point.y) - (LineStart.x - Point.x) * (LineEnd.y - LineStart.y)) /
+        return Mathf.Abs((LineEnd.x - LineStart.x) * (LineStart.y - Point.y) - (LineStart.x - Point.x) * (LineEnd.y - LineStart.y)) /
             Mathf.Sqrt(Mathf.Pow(LineEnd.x - LineStart.x, 2) + Mathf.Pow(LineEnd.y - LineStart.y, 2));
     }
 

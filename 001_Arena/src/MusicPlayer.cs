@@ -58,14 +58,13 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
 	{
         //prevent 2 instances
 		var findObjectsOfTypeAll = FindObjectsOfType(typeof(MusicPlayer));
-		// When a scene brings its own copy, only the first other instance found is destroyed, so
-		// at most one extra copy is handled per Start.
+		// When a scene brings its own copy while the kept player exists, the copy removes itself.
 		if (findObjectsOfTypeAll.Length > 1) {
 			foreach(var n in findObjectsOfTypeAll) 
 			{ 
 				if (n != this) 
 				{ 
-                    Destroy(((MusicPlayer)n).gameObject);
+                    Destroy(gameObject);
 					break; 
 				} 
 			} // foreach

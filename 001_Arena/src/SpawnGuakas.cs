@@ -56,6 +56,7 @@ public class SpawnGuakas : MonoBehaviour {
 			foreach(var momo in momos){
 				Destroy(momo);
 			}
+			momos.Clear();
 			bool destroy=true;
 			// Find returns one object per call, so the loop keeps going until no object with that
 			// name is left.

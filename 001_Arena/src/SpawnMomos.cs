@@ -12,6 +12,7 @@ public class SpawnMomos : MonoBehaviour {
 	private static GameObject flipper;
 	
 	private List<GameObject> momos;
+	private List<GameObject> flippers = new List<GameObject>();
 	static int layerNbr = 12;
 	
 	bool spawn = true;
@@ -78,8 +79,9 @@ public class SpawnMomos : MonoBehaviour {
 				flip.SetRecursivelyActive (true);
 				flip.layer = layerNbr;
 				flip.transform.GetChild(0).gameObject.layer = layerNbr;
+				flippers.Add(flip);
+				layerNbr++;
 			}
-			layerNbr++;
 			_counter++;
             if(_counter == waitNrOfFixedUpdate)
             {
@@ -93,6 +95,12 @@ public class SpawnMomos : MonoBehaviour {
             {
                 Destroy(momo);
             }
+            momos.Clear();
+            foreach (var flip in flippers)
+            {
+                Destroy(flip);
+            }
+            flippers.Clear();
             bool destroy = true;
             while (destroy)
             {
@@ -125,6 +133,8 @@ public class SpawnMomos : MonoBehaviour {
         if (momos.Count > maxNrMomos) {
 			Destroy(momos[0]);
 			momos.RemoveAt(0);
+			Destroy(flippers[0]);
+			flippers.RemoveAt(0);
 			// Dropping the oldest ball resets the layer counter, so later balls reuse layers
 			// starting again at 12.
 			layerNbr = startLayer;

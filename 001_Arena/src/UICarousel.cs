@@ -69,8 +69,7 @@ public class UICarousel : MonoBehaviour
 		}
 		set
 		{
-			 selectedIndex = value;
-			 SetSelectedIndex(selectedIndex, false);
+			 SetSelectedIndex(value, false);
 		}
 	}
 	public bool SelectionChanged {get {return selectionChanged;}}
@@ -288,21 +287,22 @@ public class UICarousel : MonoBehaviour
 					snapPosition = Mathf.FloorToInt(currentPosition/SnapSize)*SnapSize;
 					direction = -1;
 				}
-				if (dragDistance.x > 1*SnapSize)
+				// The longest flicks are checked first, in either direction.
+				if (Mathf.Abs(dragDistance.x) > 2.5f*SnapSize)
 				{
-					snapPosition += SnapSize * direction;
+					snapPosition += SnapSize * direction*5;
 				}
-				else if (dragDistance.x > 1.5f*SnapSize)
-				{
-					snapPosition += SnapSize * direction*3;
-				}
-				else if (dragDistance.x > 2*SnapSize)
+				else if (Mathf.Abs(dragDistance.x) > 2*SnapSize)
 				{
 					snapPosition += SnapSize * direction*4;
 				}
-				else if (dragDistance.x > 2.5f*SnapSize)
+				else if (Mathf.Abs(dragDistance.x) > 1.5f*SnapSize)
 				{
-					snapPosition += SnapSize * direction*5;
+					snapPosition += SnapSize * direction*3;
+				}
+				else if (Mathf.Abs(dragDistance.x) > 1*SnapSize)
+				{
+					snapPosition += SnapSize * direction;
 				}
 			}
 

@@ -9,7 +9,7 @@ public class UICarouselScrollingBG : MonoBehaviour {
 	Vector3 originalPosition;
 	
 	void Start () {
-        originalPosition = this.transform.position;
+        originalPosition = this.transform.localPosition;
 	}
 	
 	// Update is called once per frame

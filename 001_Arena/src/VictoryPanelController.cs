@@ -75,7 +75,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 	void Start () {
 		// Animations run on this helper so StopAllCoroutines on it cancels them without stopping
 		// the sequence coroutines running on this panel.
-		coroutineHelper = new GameObject().AddComponent<MonoBehaviour>();
+		coroutineHelper = new GameObject().AddComponent<CoroutineObject>();
 	}
 	
 	void Update(){

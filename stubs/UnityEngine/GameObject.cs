@@ -132,6 +132,12 @@ namespace UnityEngine
 			{
 				return m_Transform;
 			}
+			// As in Unity, a bare MonoBehaviour or an abstract type is no component that can be added.
+			if (componentType.IsAbstract || componentType == typeof(MonoBehaviour))
+			{
+				Debug.LogError("AddComponent asking for invalid type " + componentType.Name);
+				return null;
+			}
 			object[] required = componentType.GetCustomAttributes(typeof(RequireComponent), true);
 			for (int i = 0; i < required.Length; i++)
 			{

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public sealed class SleepTimeout
 	{
-		// The game's ApplyiPhoneSettings sets a timeout of 0 and calls it NeverSleep.
-		public const int NeverSleep = 0;
+		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 }

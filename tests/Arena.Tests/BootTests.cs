@@ -51,6 +51,10 @@ public class BootTests : GameTest
 			Assert.Equal(i > 1, levels[i].Locked);
 		}
 		Assert.Equal(1, ChallengeManager.Instance.ActiveChallenge(GameManager.Instance.ScoreLevels[0]).Rank);
+		// A scene's phone settings keep the screen awake.
+		new GameObject("PhoneSettings").AddComponent<ApplyiPhoneSettings>();
+		Run(0.1f);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.Empty(errors);
 	}
 

@@ -111,6 +111,24 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
+	public void AKillingSpreeWonOnTheLastOwlStaysWonWhenTheTimeBetweenKillsRunsOut()
+	{
+		Object.Instantiate(Resources.Load("Managers/GameManagers"));
+		KillingSpreeChallenge challenge = ActiveChallenge<KillingSpreeChallenge>(LevelName.Magneto);
+		PointsManager points = new GameObject("Level").AddComponent<PointsManager>();
+		Collider ball = Ball(Vector3.zero);
+		Guard owl = Owl(new GameObject("Tower"), new Vector3(10f, 0f, 0f));
+		Run(0.1f);
+		points.StartPointsCounter();
+		ChallengeManager.Instance.OnLevelStart(ChallengeManager.Instance.GetLevel(LevelName.Magneto));
+		Run(0.1f);
+		owl.BeginConfusion();
+		owl.SendMessage("OnCollisionEnter", new Collision(ball));
+		Run(20f);
+		Assert.True(LevelCompleted(challenge));
+	}
+
+	[Fact]
 	public void AStalkerGuardChargesDownLandsJoinsTheBellAndThenHuntsMomo()
 	{
 		Ball(Vector3.zero);

@@ -124,6 +124,12 @@ public class ScreenTests : GameTest
 		select.Carousel = Add<UICarousel>(root, "Carousel");
 		select.PlayButton = Add<UIButtonKeysPaladin>(root, "btn_Play").gameObject;
 		select.ScoresButton = Child(root, "btn_Scores");
+		GameObject backdrop = Child(root, "Backdrop");
+		backdrop.transform.position = new Vector3(0f, 100f, 0f);
+		UICarouselScrollingBG background = Add<UICarouselScrollingBG>(backdrop, "ScrollingBG");
+		background.transform.localPosition = Vector3.zero;
+		background.Carousel = select.Carousel;
+		background.width = 3000f;
 	}
 
 	private static GameObject Face(int index)
@@ -151,6 +157,8 @@ public class ScreenTests : GameTest
 		Assert.Equal(1, carousel.SelectedIndex);
 		Assert.Equal(LevelName.Superman, GameManager.Instance.CurrentLevel.UniqueID);
 		Assert.Same(Face(1), UICamera.selectedObject);
+		// The background pans sideways in its own place, under its offset parent.
+		Assert.Equal(0f, GameObject.Find("ScrollingBG").transform.localPosition.y);
 
 		UICamera.selectedObject.SendMessage("OnKey", KeyCode.RightArrow);
 		Run(0.5f);

@@ -188,6 +188,13 @@ public class ServiceTests : GameTest
 		Run(3f);
 		Assert.Equal(MusicPlayer.MusicType.LevelMusic, music.currentPlayingMusicType);
 		Assert.Equal("level", music.LocalPlayer.clip.name);
+		// A music player that a scene brings along goes, and the kept one plays on.
+		GameObject copy = new GameObject("SceneMusic");
+		copy.AddComponent<MusicPlayer>();
+		Run(0.1f);
+		Assert.True(copy == null);
+		Assert.Same(music, MusicPlayer.Instance);
+		Assert.Equal("level", music.LocalPlayer.clip.name);
 		AudioManager sound = AudioManager.Instance;
 		AudioClip ambient = (AudioClip)Resources.Load("Audio/ambient");
 		Assert.True(sound.IsPlaying(ambient, sound));

@@ -197,6 +197,7 @@ public class TablePartsTests : GameTest
 			blocks[i] = go.AddComponent<BreakableBlock>();
 			blocks[i].Sounds = new AudioClip[0];
 		}
+		blocks[1].HitsTillBreak = 2;
 		Run(0.1f);
 		ChallengeManager.Instance.OnLevelStart((ScoreLevel)GameManager.Instance.CurrentLevel);
 		Run(0.1f);
@@ -210,8 +211,29 @@ public class TablePartsTests : GameTest
 		Assert.True(blocks[0].gameObject.activeSelf);
 		Run(0.3f);
 		Assert.False(blocks[0].gameObject.activeSelf);
+		// A block of two hits still takes its second.
+		blocks[1].SendMessage("OnCollisionEnter", hit);
+		Assert.True(blocks[1].collider.enabled);
 		blocks[1].SendMessage("OnCollisionEnter", hit);
 		Assert.True(LevelCompleted(challenge));
+	}
+
+	[Fact]
+	public void ABlockUnderTheStalactitesCountsOnceForTheBlocksChallenge()
+	{
+		ActiveChallenge<DestroyMultipleBlocksChallenge>(LevelName.Wolverine);
+		GameObject block = new GameObject("Block");
+		block.transform.parent = new GameObject("Stalactites").AddComponent<StalactiteGroup>().transform;
+		block.AddComponent<SphereCollider>();
+		block.AddComponent<Animation>().clip = new AnimationClip();
+		block.AddComponent<BreakableBlock>().Sounds = new AudioClip[0];
+		Run(0.1f);
+		ChallengeManager.Instance.OnLevelStart((ScoreLevel)GameManager.Instance.CurrentLevel);
+		Run(0.1f);
+		Collision hit = new Collision(ball);
+		hit.contacts = new ContactPoint[] { new ContactPoint(Vector3.zero, Vector3.forward, null, null) };
+		block.SendMessage("OnCollisionEnter", hit);
+		Assert.Equal("29 blocks to go", hud.ChallengeText.text);
 	}
 
 	[Fact]
@@ -286,6 +308,11 @@ public class TablePartsTests : GameTest
 		Run(0.1f);
 		(last == FlipperDirection.Left ? left : right).SendMessage("OnCollisionEnter", hit);
 		targets[1].SendMessage("OnCollisionEnter", hit);
+		// Once decided, later hits off the other flipper change nothing.
+		(last == FlipperDirection.Left ? right : left).SendMessage("OnCollisionEnter", hit);
+		targets[0].SendMessage("OnCollisionEnter", hit);
+		targets[1].SendMessage("OnCollisionEnter", hit);
+		Assert.Equal(completed ? "You completed the challenge!" : "You did not complete the challenge", hud.ChallengeText.text);
 		Assert.Equal(completed, LevelCompleted(challenge));
 	}
 }

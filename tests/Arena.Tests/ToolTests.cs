@@ -232,6 +232,10 @@ public class DevToolTests : GameTest
 		Input.SetKey(KeyCode.R, true);
 		Engine.Step(0.02f);
 		Assert.Empty(SpawnedSpeeds());
+		// After the reset the spawner fills up again.
+		Input.SetKey(KeyCode.R, false);
+		Run(0.1f);
+		Assert.Equal(new float[] { 101.25f }, SpawnedSpeeds());
 	}
 
 	[Fact]
@@ -245,7 +249,7 @@ public class DevToolTests : GameTest
 		spawner.direction.transform.parent = spawner.transform;
 		spawner.direction.transform.localPosition = new Vector3(0f, 0f, 1f);
 		spawner.waitNrOfFixedUpdate = 100;
-		spawner.maxNrMomos = 5;
+		spawner.maxNrMomos = 1;
 		Engine.Step(0.02f);
 		Rigidbody body = GameObject.Find("Momo(Clone)").GetComponent<BallController>().PinballRigidBody;
 		Assert.Equal(12, body.gameObject.layer);
@@ -255,6 +259,13 @@ public class DevToolTests : GameTest
 		Assert.Equal(12, copy.transform.GetChild(0).gameObject.layer);
 		Assert.True(copy.transform.GetChild(0).gameObject.activeSelf);
 		Assert.False(flipper.activeSelf);
+		// 100 steps on, the next ball comes on the next layer; the first, one over the limit, goes
+		// with its flipper copy.
+		Run(2f);
+		Assert.True(body == null);
+		Assert.True(copy == null);
+		Assert.Equal(13, GameObject.Find("Momo(Clone)").GetComponent<BallController>().PinballRigidBody.gameObject.layer);
+		Assert.Equal(13, GameObject.Find("Right Flipper_prefab(Clone)").layer);
 	}
 
 	[Fact]

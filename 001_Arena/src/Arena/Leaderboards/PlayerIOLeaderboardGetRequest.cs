@@ -26,7 +26,7 @@ namespace Arena.Leaderboards
                 ioService.GetIDsForFriendRequest((string[] ids) =>
                 {
                     if (ids != null && ids.Length > 0)
-                        ioService.Client.BigDB.LoadKeys(param.leaderboardId, ids, new PlayerIOClient.Callback<PlayerIOClient.DatabaseObject[]>(FriendRequestCallback));
+                        ioService.Client.BigDB.LoadKeys(param.leaderboardId, ids, new PlayerIOClient.Callback<PlayerIOClient.DatabaseObject[]>(FriendRequestCallback), new PlayerIOClient.Callback<PlayerIOClient.PlayerIOError>(FailedRequest));
                     else
                         FinishRequest("No Friends Found");
                 });
@@ -169,7 +169,7 @@ namespace Arena.Leaderboards
             // A limit of zero gives an empty key list and finishes with a message instead of
             // querying.
             if(ids.Length > 0)
-                ioService.Client.BigDB.LoadKeys(param.leaderboardId, ids , new PlayerIOClient.Callback<PlayerIOClient.DatabaseObject[]>(ExtraDataRequestCallback));
+                ioService.Client.BigDB.LoadKeys(param.leaderboardId, ids , new PlayerIOClient.Callback<PlayerIOClient.DatabaseObject[]>(ExtraDataRequestCallback), new PlayerIOClient.Callback<PlayerIOClient.PlayerIOError>(FailedRequest));
             else 
                 FinishRequest("No Extra Data To Load");
         }

@@ -241,19 +241,20 @@ namespace Arena.Services
                     if (succesCallback != null)
                         succesCallback(true, "Succes");
                 }
-                else
+                else if (succesCallback != null)
                     succesCallback(false, message);
             }
-            else
+            else if (succesCallback != null)
                 succesCallback(false, message);
         }
         /// <summary>
-        /// Only the data entry is read, and its friends are appended to the cached user.
+        /// Only the data entry is read, and its friends are appended to the cached user. Data that is
+        /// not a dictionary, or a user signed out meanwhile, reports a failure.
         /// </summary>
         private void UserFriendsCallback(string message, object data)
         {
             Debug.Log("Friends Callback " + message);
-            if (data != null)
+            if (data is Dictionary<string, object> && user != null)
             {
                 Dictionary<string, object> result = data as Dictionary<string, object>;
 
@@ -305,7 +306,10 @@ namespace Arena.Services
                 didLikePageCallback = null;
             }
             else
+            {
                didLikePageCallback(false,message);
+               didLikePageCallback = null;
+            }
         }
 
 

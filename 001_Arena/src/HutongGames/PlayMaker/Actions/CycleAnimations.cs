@@ -75,9 +75,9 @@ namespace HutongGames.PlayMaker.Actions
 		
 		public override void OnExit()
 		{
-			// i has already advanced past the animation that was last started, so this stops the
-			// next one in the cycle rather than the one playing.
-			StopAnimation(animations[i]);
+			// i has already advanced past the animation that was last started, so the one before it
+			// in the cycle is the one playing.
+			StopAnimation(animations[(i + animations.Length - 1) % animations.Length]);
 		}
 			
 		
