@@ -9,7 +9,7 @@ public class CutSceneMultiTrigger : MonoBehaviour
 {
 	public GameTrigger[] Triggers;
 
-	private void Start()
+	private void OnEnable()
 	{
 		attachEvents();
 	}

@@ -39,6 +39,8 @@ public class ObjectUpAndDown : MonoBehaviour {
 			time += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
+		position.y = to;
+		transform.position = position;
 		
 		yield return new WaitForSeconds(delay);
 		// Each leg starts the next leg as a new coroutine instead of looping in place.

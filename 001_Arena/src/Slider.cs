@@ -59,20 +59,19 @@ public class Slider : MonoBehaviour
 
 	private void MoveSpawnObject(GameObject spawnObject, float distance)
 	{
-		// Movement uses transform.right, while the starting layout uses axis. The two line up only
-		// when axis matches the slider's right vector.
-		Vector3 pos = spawnObject.transform.position + transform.right * distance;
+		// Movement and wrapping follow axis, as the starting layout does.
+		Vector3 pos = spawnObject.transform.position + axis * distance;
 		if (Vector3.Distance(pos, transform.position) > 0.5f * length)
 		{
 			// The sign of the step decides which end to wrap to, so a negative velocity scrolls
 			// the other way.
 			if (distance > 0)
 			{
-				pos = transform.position - transform.right * 0.5f * length;
+				pos = transform.position - axis * 0.5f * length;
 			}
 			else
 			{
-				pos = transform.position + transform.right * 0.5f * length;
+				pos = transform.position + axis * 0.5f * length;
 			}
 		}
 		spawnObject.transform.position = pos;

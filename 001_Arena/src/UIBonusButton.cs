@@ -34,7 +34,7 @@ public class UIBonusButton : MonoBehaviour {
 	internal void FillOut() {
 		bool locked = false;
 							
-		BonusName.color = locked ? UnlockedLabelcolor : LockedLabelColor;
+		BonusName.color = locked ? LockedLabelColor : UnlockedLabelcolor;
 		BonusName.text = "Sanctuary";
 		// Random.Range with two ints excludes the upper bound, so this always yields 0.
 		StarPrograssBar.sliderValue = Random.Range(0,1);		

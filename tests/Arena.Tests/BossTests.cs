@@ -362,6 +362,7 @@ public class BossTests : GameTest
 	{
 		Collider ball = Momo(Vector3.zero);
 		GameObject scene = new GameObject("CutScene");
+		scene.SetActive(false);
 		Fsm fsm = Fsm(scene, State("Wait", null, "Triggered", "Play"), State("Play", null));
 		CutSceneMultiTrigger multi = scene.AddComponent<CutSceneMultiTrigger>();
 		multi.Triggers = new GameTrigger[2];
@@ -371,6 +372,7 @@ public class BossTests : GameTest
 			gate.AddComponent<SphereCollider>().isTrigger = true;
 			multi.Triggers[i] = gate.AddComponent<PassTroughTrigger>();
 		}
+		scene.SetActive(true);
 		Run(0.04f);
 
 		multi.Triggers[0].SendMessage("OnTriggerEnter", ball);
