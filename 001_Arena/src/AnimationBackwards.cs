@@ -7,8 +7,9 @@ public class AnimationBackwards : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // A negative speed runs the clip from its end toward its start.
+        // A negative speed runs the clip from its end toward its start, so it starts at its end.
         animation[animation.clip.name].speed = -1;
+        animation[animation.clip.name].time = animation.clip.length;
 	}
 	
 	// Update is called once per frame

@@ -23,13 +23,14 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 			return _mute;
 		}
 		set {
+			bool wasMuted = _mute;
 			_mute = value;
 
 			// Muting stops every pooled sound, ambience included.
 			if (value) {
 				StopAllSounds();
 			}
-			else
+			else if (wasMuted)
 			{
 				// Unmuting replays the ambience and pauses it at once, so it holds a player ready
 				// to resume.

@@ -31,6 +31,8 @@ public class DeathtrapDoor : MonoBehaviour
 		GameObject gameObject = other.collider.gameObject;
 		if (gameObject.layer == 12)
 		{
+			// A new hit restarts the way back, so an earlier one cannot end it early.
+			StopAllCoroutines();
 			StartCoroutine(MoveBackwards());
 		}
 	}

@@ -26,6 +26,8 @@ public bool Activate = false;
 	private void DoFlipperUp()
 	{
 		act=true;	
+		// A new entry restarts the hold, so an earlier one cannot drop the flipper early.
+		StopAllCoroutines();
 		StartCoroutine(DoFlipperDown(0.5f));				
 	}
 	

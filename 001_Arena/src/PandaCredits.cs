@@ -31,7 +31,7 @@ public class PandaCredits : MonoBehaviour {
         
         panda.transform.position = blinkSpots[currentSpot].transform.position;
         // Plays a randomly chosen clip on the panda's first child.
-        panda.transform.GetChild(0).animation.Play( clips[Random.Range( 0, clips.Length - 1 )].name );
+        panda.transform.GetChild(0).animation.Play( clips[Random.Range( 0, clips.Length )].name );
         panda.gameObject.SetRecursivelyActive(true);
         panda.BlinkInPlace();
     }

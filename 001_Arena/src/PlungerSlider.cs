@@ -70,7 +70,9 @@ public class PlungerSlider : MonoBehaviour {
 	
     private void OnPress(bool isPressed)
     {
-        // Drag starts at the handle's current position, so grabbing again does not jump it.
+        // Drag starts at the handle's current position, so grabbing again does not jump it. A
+        // slide-back still running stops, so only the new drag or let-go moves the handle.
+        StopAllCoroutines();
         dragDistance = transform.localPosition;
         // Save the distance on release so the handle is 
         // not repositioned when grabbed again

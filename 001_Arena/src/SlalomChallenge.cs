@@ -37,9 +37,9 @@ public class SlalomChallenge : Challenge
 	
 	void onSlalomTargetTriggered( GameTrigger trigger, EventArgs args) {
 		if (!challengeFailed) {
+			// Each slalom trigger counts once: it is no longer listened to after its first pass.
+			trigger.Triggered -= new TriggerEvent(onSlalomTargetTriggered);
 			numberOfSlalomsDone++;
-			// The check uses ==. Passing through the same slalom trigger twice counts twice, so
-			// the total can be reached without passing every trigger.
 			if (numberOfSlalomsDone == numberOfSlaloms) {
 				challengeCompleted = true;
 				SetChallengeText( CompletedString );

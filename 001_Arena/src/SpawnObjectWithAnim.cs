@@ -53,7 +53,7 @@ public class SpawnObjectWithAnim : MonoBehaviour {
 			timer += Time.deltaTime;
 		}
 		
-		// The removal sinks only after the drop has finished, even if End was called earlier.
+		// End finishes the drop, so the removal sinks from wherever End found the object.
 		if (dropped && RemoveAnim) {
 			if (timer <= RemoveDropTime) {
 				// Sinks 40 * 2.5 = 100 units below where End found it, easing in, then
@@ -70,6 +70,7 @@ public class SpawnObjectWithAnim : MonoBehaviour {
 	
 	public void End() {
 		RemoveAnim = true;
+		dropped = true;
 		
 		// The removal starts from the current position, which may be mid-bounce.
 		origPosition = transform.position;

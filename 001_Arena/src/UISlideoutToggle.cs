@@ -131,7 +131,7 @@ public class UISlideoutToggle : MonoBehaviour
 					yield return new WaitForSeconds(timeBetweenItems);
 			}
 
-			yield return new WaitForSeconds(inAnimation.length - timeBetweenItems);
+			yield return new WaitForSeconds(outAnimation.length - timeBetweenItems);
 
 			isOpened = true;
 			animating = false;
@@ -154,7 +154,7 @@ public class UISlideoutToggle : MonoBehaviour
 					yield return new WaitForSeconds(timeBetweenItems);
 			}
 			
-			yield return new WaitForSeconds(outAnimation.length - timeBetweenItems);
+			yield return new WaitForSeconds(inAnimation.length - timeBetweenItems);
 			
 			isOpened = false;
 			animating = false;

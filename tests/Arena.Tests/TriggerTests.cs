@@ -78,6 +78,9 @@ public class TriggerTests : GameTest
 		StartLevel();
 		gates[0].SendMessage("OnTriggerEnter", ball);
 		gates[1].SendMessage("OnTriggerEnter", ball);
+		// A gate passed twice counts once.
+		gates[1].SendMessage("OnTriggerEnter", ball);
+		Assert.Equal("1 gates left", challenge.Formatted_Update_Sentence);
 		gates[2].SendMessage("OnTriggerEnter", new GameObject("Guard").AddComponent<SphereCollider>());
 		if (takeStar)
 		{

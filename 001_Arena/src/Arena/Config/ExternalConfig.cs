@@ -58,12 +58,15 @@ namespace Arena.Config
             {
                 return;
             }
-            // If the public connect fails, neither Load callback runs, so the caller gets no
-            // result.
+            // A failed public connect is reported like a failed load.
             this.service.PublicConnect(delegate(bool succes, string message) {
                 if (succes)
                 {
                     this.service.Client.BigDB.Load(tableName,databaseObjectName,ConfigLoadedCallback,ConfigLoadFailedCallback);
+                }
+                else if (this.loadConfigCallback != null)
+                {
+                    this.loadConfigCallback(false, this, message);
                 }
             });
         }

@@ -216,11 +216,13 @@ namespace Arena.Leaderboards
 		{
 			WWW imageUrl = new WWW(url);
 			yield return imageUrl;
-			// A failed download leaves the current icon, usually the default, in place.
-			if(imageUrl.texture != null)
+			// A failed download leaves the current icon, usually the default, in place. The
+			// texture is read once, since each read makes a new one.
+			if(String.IsNullOrEmpty(imageUrl.error))
 			{
 				this.userIcon = imageUrl.texture;
 			}
+			imageUrl.Dispose();
 		}
 
 		public void GetObjectData (System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)

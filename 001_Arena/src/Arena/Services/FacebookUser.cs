@@ -99,9 +99,11 @@ namespace Arena.Services {
 			WWW imageUrl = new WWW( url );
 			yield return imageUrl;
 
-			// Icon and IconUrl change only once the download has completed.
-			this.icon = imageUrl.texture;
-			this.iconUrl = url;
+			// Icon and IconUrl change only once the download has completed without an error.
+			if (String.IsNullOrEmpty(imageUrl.error)) {
+				this.icon = imageUrl.texture;
+				this.iconUrl = url;
+			}
 		}
 	}
 }

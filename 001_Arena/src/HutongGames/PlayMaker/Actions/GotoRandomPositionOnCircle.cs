@@ -126,8 +126,8 @@ namespace HutongGames.PlayMaker.Actions
 			if(cross.y < 0) degreeBetweenCirclesAndZeroDeg = -degreeBetweenCirclesAndZeroDeg;
 			
 			// Measures the heading from the direction toward the center, so a deviation of 0 walks
-			// straight at the center and larger deviations swing away from it.
-			float totalCombinedDegrees = 180 - Mathf.Abs(degreeBetweenCirclesAndZeroDeg) + Mathf.Abs(degreeChange);
+			// straight at the center and larger deviations swing away from it, to either side.
+			float totalCombinedDegrees = 180 - Mathf.Abs(degreeBetweenCirclesAndZeroDeg) + degreeChange;
 			if(degreeBetweenCirclesAndZeroDeg > 0) totalCombinedDegrees = -totalCombinedDegrees;
 				
 			// Direction lies in the x-z plane only, so the object's y never changes.
