@@ -16,16 +16,16 @@ public class Accelerator : MonoBehaviour
 
     public Transform Target;    //if this is not null, then all the balls that hit the accelerator are accelerated towards this object
 
-    public LayerMask LayerMask = (1 << 8) | (1 << 12);
+    public LayerMask LayerMask = (1 << GameTrigger.MomoLayer) | (1 << 12);
 
     // State
-    private int balLayer;
-    private int extraBalLayer;
+    private int ballLayer;
+    private int extraBallLayer;
 
     private GameObject _pinball;
 
-    private int tempSpeed;
-    private Vector3 tempDir;
+    private int impulse;
+    private Vector3 ballDirection;
 
     void OnTriggerEnter(Collider c)
     {
@@ -44,19 +44,19 @@ public class Accelerator : MonoBehaviour
 
         // Impulse is mass * 2.5 * Speed, truncated to int; mass 1 and Speed 10 give 25, so heavier
         // balls get a proportionally larger push.
-        tempSpeed = (int)(mass * Speed);
+        impulse = (int)(mass * Speed);
 
         if (DoNotAlterVelocity)
         {
             // Keeps the ball's current speed instead, truncated, so 7.8 becomes 7.
-            tempSpeed = (int)(_pinball.rigidbody.velocity.magnitude);
+            impulse = (int)(_pinball.rigidbody.velocity.magnitude);
         }
 
         if (DoNotAlterDirection)
         {
             // Read before velocity is zeroed below; a resting ball gives a zero direction and no
             // push.
-            tempDir = _pinball.rigidbody.velocity.normalized;
+            ballDirection = _pinball.rigidbody.velocity.normalized;
         }
 
         switch (this.Type)
@@ -91,17 +91,17 @@ public class Accelerator : MonoBehaviour
         {
             if (DoNotAlterDirection)
             {
-                _pinball.rigidbody.AddForce(tempDir * tempSpeed, ForceMode.Impulse);
+                _pinball.rigidbody.AddForce(ballDirection * impulse, ForceMode.Impulse);
             }
             else
             {
-                _pinball.rigidbody.AddForce(this.transform.forward * tempSpeed, ForceMode.Impulse);
+                _pinball.rigidbody.AddForce(this.transform.forward * impulse, ForceMode.Impulse);
             }
         }
         else
         {
             // Aimed from the ball's position after any teleport.
-            _pinball.rigidbody.AddForce((Target.position - _pinball.rigidbody.position).normalized * tempSpeed, ForceMode.Impulse);
+            _pinball.rigidbody.AddForce((Target.position - _pinball.rigidbody.position).normalized * impulse, ForceMode.Impulse);
         }
 
         if (!DoNotAlterAngularVelocity)

@@ -22,15 +22,15 @@ public class AccuracyChallenge : Challenge
 	
 	public override void StartChallenge()
 	{
-		Object[] guards = GameObject.FindObjectsOfType(typeof(Guard));
-		Guard[] gaaarden = new Guard[guards.Length];
-		for (int i = 0; i < guards.Length; i++)
+		Object[] guardObjects = GameObject.FindObjectsOfType(typeof(Guard));
+		Guard[] guards = new Guard[guardObjects.Length];
+		for (int i = 0; i < guardObjects.Length; i++)
 		{
-			gaaarden[i] = (Guard)guards[i];
+			guards[i] = (Guard)guardObjects[i];
 			// Handlers are added on each start and never removed.
-			gaaarden[i].Triggered += new TriggerEvent(onGuardDefeated);
+			guards[i].Triggered += new TriggerEvent(onGuardDefeated);
 		}
-		numberOfGuards = gaaarden.Length;
+		numberOfGuards = guards.Length;
 		guardsDefeated = 0;
 		
 		base.StartChallenge();
