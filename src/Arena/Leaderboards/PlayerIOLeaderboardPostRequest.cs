@@ -31,9 +31,7 @@ namespace Arena.Leaderboards
             if (resultObject.Contains(Leaderboard.PlayerioDBIdentifierScore))
                 currentScore = resultObject.GetInt(Leaderboard.PlayerioDBIdentifierScore);
 
-            bool update = Leaderboard.ShouldReplaceScore(currentScore, score);
-
-            if (update)
+            if (Leaderboard.ShouldReplaceScore(currentScore, score))
             {
                 resultObject.Set(Leaderboard.PlayerioDBIdentifierScore, score);
                 resultObject.Set(Leaderboard.PlayerioDBIdentifierDate, System.DateTime.Now);

@@ -60,10 +60,9 @@ namespace Arena.Leaderboards
 				return false;
 			}
 			
-			TimeSpan testSpan = (DateTime.Now - requestDate);
 			// Fresh while younger than PellaLix.RefreshTime minutes; DateTime.Now is local time,
 			// so clock changes affect the age.
-			return testSpan.TotalMinutes < PellaLix.RefreshTime ;
+			return (DateTime.Now - requestDate).TotalMinutes < PellaLix.RefreshTime ;
 		}
 		
 		public ScoreHolder[] ScoreHolders

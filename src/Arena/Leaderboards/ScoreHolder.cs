@@ -165,17 +165,17 @@ namespace Arena.Leaderboards
 		/// non-ScoreHolder compares as -1.
 		/// </summary>
 		public int CompareTo(object obj) {
-			ScoreHolder temp = obj as ScoreHolder;
-			if(temp == null)
+			ScoreHolder other = obj as ScoreHolder;
+			if(other == null)
 			{
 				return -1;
 			}
 			
-			if(temp.Score.NumaricScore == this.score.NumaricScore)
+			if(other.Score.NumaricScore == this.score.NumaricScore)
 			{
 				return 0;
 			}
-			else if(Leaderboard.ShouldReplaceScore(temp.Score.NumaricScore,this.score.NumaricScore))
+			else if(Leaderboard.ShouldReplaceScore(other.Score.NumaricScore,this.score.NumaricScore))
 			{
 				return -1;
 			}
@@ -214,15 +214,15 @@ namespace Arena.Leaderboards
 		
 		private IEnumerator LoadImageFromUrl(string url)
 		{
-			WWW imageUrl = new WWW(url);
-			yield return imageUrl;
+			WWW download = new WWW(url);
+			yield return download;
 			// A failed download leaves the current icon, usually the default, in place. The
 			// texture is read once, since each read makes a new one.
-			if(String.IsNullOrEmpty(imageUrl.error))
+			if(String.IsNullOrEmpty(download.error))
 			{
-				this.userIcon = imageUrl.texture;
+				this.userIcon = download.texture;
 			}
-			imageUrl.Dispose();
+			download.Dispose();
 		}
 
 		public void GetObjectData (System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)

@@ -29,14 +29,14 @@ namespace Arena.Services {
 		public void ReadOutUserInfo(Dictionary<string, object> data) {
 			// Only "id", "name" and "picture" are read; any other key is ignored, and a missing
 			// key leaves that field unchanged.
-			foreach(KeyValuePair<string, object> clump in data)
+			foreach(KeyValuePair<string, object> pair in data)
 			{
-                if(clump.Key.Equals("id")) {
-                    this.id = (string) clump.Value;
-                }  else if(clump.Key.Equals("name")) {
-                   this.name = (string) clump.Value; 
-                } else if( clump.Key.Equals("picture")) {
-                    SetIconWithURL ( clump.Value as Dictionary<string,object>);
+                if(pair.Key.Equals("id")) {
+                    this.id = (string) pair.Value;
+                }  else if(pair.Key.Equals("name")) {
+                   this.name = (string) pair.Value; 
+                } else if( pair.Key.Equals("picture")) {
+                    SetIconWithURL ( pair.Value as Dictionary<string,object>);
                 }
 			}
 		}
@@ -96,12 +96,12 @@ namespace Arena.Services {
 		
 		IEnumerator LoadImageFromUrl(string url) {
 			
-			WWW imageUrl = new WWW( url );
-			yield return imageUrl;
+			WWW download = new WWW( url );
+			yield return download;
 
 			// Icon and IconUrl change only once the download has completed without an error.
-			if (String.IsNullOrEmpty(imageUrl.error)) {
-				this.icon = imageUrl.texture;
+			if (String.IsNullOrEmpty(download.error)) {
+				this.icon = download.texture;
 				this.iconUrl = url;
 			}
 		}
