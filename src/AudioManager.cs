@@ -98,11 +98,11 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
         {
             // A player is free only when neither playing nor paused; a paused sound keeps its
             // slot.
-            AudioPlayer AudioPlayer = getFirstAvailablePlayer();
-            if (AudioPlayer != null)
+            AudioPlayer audioPlayer = getFirstAvailablePlayer();
+            if (audioPlayer != null)
             {
-                AudioPlayer.Play(audio, looping, sender, volume);
-                return AudioPlayer;
+                audioPlayer.Play(audio, looping, sender, volume);
+                return audioPlayer;
             }
             
             Debug.Log("There are not enough audio players for " + audio + "!");
@@ -124,10 +124,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public bool Stop(AudioClip audio, Object sender)
     {
-        AudioPlayer AudioPlayer = GetAudioPlayer(audio, sender);
-        if (AudioPlayer != null)
+        AudioPlayer audioPlayer = GetAudioPlayer(audio, sender);
+        if (audioPlayer != null)
         {
-            AudioPlayer.Stop();
+            audioPlayer.Stop();
             return true;
         }
 
@@ -136,10 +136,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public bool Stop(Object sender)
     {
-        AudioPlayer AudioPlayer = getAudioPlayer(sender);
-        if (AudioPlayer != null)
+        AudioPlayer audioPlayer = getAudioPlayer(sender);
+        if (audioPlayer != null)
         {
-            AudioPlayer.Stop();
+            audioPlayer.Stop();
             return true;
         }
 
@@ -153,9 +153,9 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     
     public bool Pause(AudioClip audio, Object sender)
     {
-        AudioPlayer AudioPlayer = GetAudioPlayer(audio, sender);
-        if (AudioPlayer != null)
-            AudioPlayer.Pause();
+        AudioPlayer audioPlayer = GetAudioPlayer(audio, sender);
+        if (audioPlayer != null)
+            audioPlayer.Pause();
         else
             return false;
         return true;
@@ -168,9 +168,9 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public bool Resume(AudioClip audio, Object sender)
     {
-        AudioPlayer AudioPlayer = GetAudioPlayer(audio, sender);
-        if (AudioPlayer != null)
-            AudioPlayer.Resume();
+        AudioPlayer audioPlayer = GetAudioPlayer(audio, sender);
+        if (audioPlayer != null)
+            audioPlayer.Resume();
         else
             return false;
         return true;
@@ -178,28 +178,28 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public void PauseSounds()
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
         {
 			// Paused players are kept for ResumeSounds, the others are stopped.
-			if (AudioPlayer.IsPlaying())
-            	AudioPlayer.Pause();
+			if (audioPlayer.IsPlaying())
+            	audioPlayer.Pause();
 			else
-				AudioPlayer.Stop (); //stop non-audible sounds
+				audioPlayer.Stop (); //stop non-audible sounds
         }
     }
     
     public void ResumeSounds()
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
         {
-            AudioPlayer.Resume();
+            audioPlayer.Resume();
         }
     }
     
     public void StopAllSounds()
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
-            AudioPlayer.Stop();
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
+            audioPlayer.Stop();
     }
     
     #endregion
@@ -209,8 +209,8 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     
     public bool IsPlaying(AudioClip clip, Object sender)
 	{
-        AudioPlayer AudioPlayer = GetAudioPlayer(clip, sender);
-        if (AudioPlayer && AudioPlayer.IsPlaying())
+        AudioPlayer audioPlayer = GetAudioPlayer(clip, sender);
+        if (audioPlayer && audioPlayer.IsPlaying())
             return true;
         
         return false;
@@ -218,11 +218,11 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     private AudioPlayer getFirstAvailablePlayer()
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
         {
-            if (AudioPlayer.IsPlaying() == false && AudioPlayer.IsPaused() == false)
+            if (audioPlayer.IsPlaying() == false && audioPlayer.IsPaused() == false)
             {
-                return AudioPlayer;
+                return audioPlayer;
             }
         }
         return null;
@@ -230,12 +230,12 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     public AudioPlayer GetAudioPlayer(AudioClip audio, Object sender)
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
         {
             // A player matches only if it plays this clip for this sender; the first match wins.
-            if (AudioPlayer.IsPlaying(audio) && AudioPlayer.IsPlayingFor(sender))
+            if (audioPlayer.IsPlaying(audio) && audioPlayer.IsPlayingFor(sender))
             {
-                return AudioPlayer;
+                return audioPlayer;
             }
         }
 
@@ -244,11 +244,11 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     private AudioPlayer getAudioPlayer(Object sender)
     {
-        foreach (AudioPlayer AudioPlayer in _playerBuffer)
+        foreach (AudioPlayer audioPlayer in _playerBuffer)
         {
-            if (AudioPlayer.IsPlaying() && AudioPlayer.IsPlayingFor(sender))
+            if (audioPlayer.IsPlaying() && audioPlayer.IsPlayingFor(sender))
             {
-                return AudioPlayer;
+                return audioPlayer;
             }
         }
 
@@ -266,10 +266,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 		if (Mute)
 			return;
 
-        AudioPlayer AudioPlayer = GetAudioPlayer(audio, sender);
+        AudioPlayer audioPlayer = GetAudioPlayer(audio, sender);
 
-        if (AudioPlayer != null)
-            AudioPlayer.SetPitch(pitch);
+        if (audioPlayer != null)
+            audioPlayer.SetPitch(pitch);
     }
 
     public void SetVolume(AudioClip audio, Object sender, float volume)
@@ -277,10 +277,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 		if (Mute)
 			return;
 
-        AudioPlayer AudioPlayer = GetAudioPlayer(audio, sender);
+        AudioPlayer audioPlayer = GetAudioPlayer(audio, sender);
 
-        if (AudioPlayer != null)
-            AudioPlayer.SetVolume(volume);
+        if (audioPlayer != null)
+            audioPlayer.SetVolume(volume);
     }
 
     #endregion
@@ -307,9 +307,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 
     private AudioClip LoadAudioFromResources(string s) {
 		// Clips are loaded from the Audio folder of Resources by the level's ambience name.
-		Object audio = Resources.Load("Audio/" + s);
-		
-		return (AudioClip)audio;
+		return (AudioClip)Resources.Load("Audio/" + s);
 	}
 		
 	#endregion
