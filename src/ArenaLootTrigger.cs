@@ -15,16 +15,16 @@ public class ArenaLootTrigger : FsmStateAction
     {
         if (SingletonMonoBehaviour<ArenaWaveGenerator>.Instance)
         {
-            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp += RewardPickupUp;
+            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp += OnRewardPickedUp;
         }
     }
 
-    private void RewardPickupUp(EventArgs args)
+    private void OnRewardPickedUp(EventArgs args)
     {
         if (SingletonMonoBehaviour<ArenaWaveGenerator>.Instance)
         {
             // Unsubscribes on the first pickup so one state entry reacts only once.
-            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp -= RewardPickupUp;
+            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp -= OnRewardPickedUp;
         }
 
         Finish();
@@ -36,7 +36,7 @@ public class ArenaLootTrigger : FsmStateAction
         // Finish on a later visit.
         if (SingletonMonoBehaviour<ArenaWaveGenerator>.Instance)
         {
-            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp -= RewardPickupUp;
+            SingletonMonoBehaviour<ArenaWaveGenerator>.Instance.RewardPickedUp -= OnRewardPickedUp;
         }
     }
 
