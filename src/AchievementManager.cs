@@ -121,23 +121,23 @@ public class AchievementManager : SingletonMonoBehaviour<AchievementManager> {
     /// <summary>
     /// progress = float 0 to 100
     /// </summary>
-    public void ReportAchievement(IAchievement a, float progress) {
+    public void ReportAchievement(IAchievement achievement, float progress) {
         // Achievements already complete or at 100 percent are ignored, so completion is announced
         // only once.
-        if (AchievementsActive && !a.completed && a.percentCompleted < 100) {
+        if (AchievementsActive && !achievement.completed && achievement.percentCompleted < 100) {
             if (progress >= 100) {
-                IngameGUIControllerNgui.Instance.OnAchievementComplete( a.id );
+                IngameGUIControllerNgui.Instance.OnAchievementComplete( achievement.id );
 
-                a.percentCompleted = progress;
-                SocialProvider.ReportAchievement(a.id, progress);
+                achievement.percentCompleted = progress;
+                SocialProvider.ReportAchievement(achievement.id, progress);
 
-                if (cachedAchievements.Contains(a)) {
-                    cachedAchievements.Remove(a);
+                if (cachedAchievements.Contains(achievement)) {
+                    cachedAchievements.Remove(achievement);
                 }
             } else {
-                a.percentCompleted = progress;
-                if (!cachedAchievements.Contains(a)) {
-                    cachedAchievements.Add(a);
+                achievement.percentCompleted = progress;
+                if (!cachedAchievements.Contains(achievement)) {
+                    cachedAchievements.Add(achievement);
                 }
             }
         }

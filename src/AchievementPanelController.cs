@@ -17,8 +17,8 @@ public class AchievementPanelController : UIPanelController<AchievementPanelCont
     IEnumerator ShowAchievement(string ID)
     {
         // Expects one material per achievement ID under Resources/Materials/Achievements.
-        Material m = (Material)Resources.Load("Materials/Achievements/" + ID);
-        Icon.material = m;
+        Material iconMaterial = (Material)Resources.Load("Materials/Achievements/" + ID);
+        Icon.material = iconMaterial;
         Name.text = ID;
         
         // Enter
@@ -39,8 +39,8 @@ public class AchievementPanelController : UIPanelController<AchievementPanelCont
         // Waits the full reverse clip plus a small margin before hiding.
         yield return new WaitForSeconds(AchievementAnim.clip.length + 0.1f);
 
-        Resources.UnloadAsset(m);
-        m = null;
+        Resources.UnloadAsset(iconMaterial);
+        iconMaterial = null;
         
         Icon.material = null;
 
