@@ -38,22 +38,22 @@ namespace Arena.Leaderboards
         /// </summary>
         public void AddItemToQueue(ScoreRequestData scoreRequest)
         {
-            ScoreRequestData targetting = null;
+            ScoreRequestData sameTargetRequest = null;
 
             // look for the other scorerequest which would be the same
             foreach (ScoreRequestData otherRequest in queue)
             {
                 if (otherRequest.HasSameTarget(scoreRequest))
                 {
-                    targetting = otherRequest;
+                    sameTargetRequest = otherRequest;
                     break;
                 }
             }
-            if (targetting != null)
+            if (sameTargetRequest != null)
             {
-                if (targetting.ShouldOverride(scoreRequest))
+                if (sameTargetRequest.ShouldOverride(scoreRequest))
                 { // if the new request is better that the old, remove the old
-                    queue.Remove(targetting);
+                    queue.Remove(sameTargetRequest);
                     AddToQueue(scoreRequest);
                 }
             }
