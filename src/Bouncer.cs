@@ -33,7 +33,7 @@ public class Bouncer : MonoBehaviour {
 		
 		// Layers 8 and 12 set the mass-based weight. Layer 24 reuses the weight from the last
 		// layer 8 or 12 hit, which is zero before any such hit.
-		if(_pinball.layer == 8 || _pinball.layer == 12)
+		if(_pinball.layer == GameTrigger.MomoLayer || _pinball.layer == 12)
 		{
 			this.weight = this._pinball.rigidbody.mass;
 			// Modify the weight factor

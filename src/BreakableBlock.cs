@@ -38,7 +38,7 @@ public class BreakableBlock : GameTrigger
 		// Layer 8 hits are skipped only when IgnoreMomo is set.
 		GameObject collider = collision.collider.gameObject;
 		// Direkt check mit versteckten Wänden bzw. Momo versagt nämlich bei OnCollisionEnter
-		if(!IgnoreMomo || !(collider.layer == 8)) // Youngster
+		if(!IgnoreMomo || !(collider.layer == MomoLayer)) // Youngster
 		{
 			PointsManager.Instance.AddPoints(PointsPerHit, collision.contacts[0].point);
 			this.playAudio();

@@ -73,7 +73,7 @@ public class CanonDrain : MonoBehaviour
 		{
 			return;
 		}
-		if (other.gameObject.layer == 8)
+		if (other.gameObject.layer == GameTrigger.MomoLayer)
 		{
 			// This is a two-pass check. Idle starts Delay, which switches to DoubleChecking after
 			// one frame end. Only a body still reported in the trigger before the next fixed step
