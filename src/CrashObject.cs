@@ -22,12 +22,12 @@ public class CrashObject : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		if ((bool)CrashSound)
+		if (CrashSound)
 		{
 			SingletonMonoBehaviour<AudioManager>.Instance.Play(CrashSound);
 		}
 		BallController ballController = (BallController)Object.FindObjectOfType(typeof(BallController));
-		if ((bool)ballController)
+		if (ballController)
 		{
 			ballController.Crash();
 		}

@@ -23,10 +23,9 @@ public class CutSceneMultiTrigger : MonoBehaviour
 	{
 		if (Triggers != null)
 		{
-			GameTrigger[] triggers = Triggers;
-			foreach (GameTrigger gameTrigger in triggers)
+			foreach (GameTrigger gameTrigger in Triggers)
 			{
-				if ((bool)gameTrigger)
+				if (gameTrigger)
 				{
 					gameTrigger.Triggered -= trig_Triggered;
 				}
@@ -38,10 +37,9 @@ public class CutSceneMultiTrigger : MonoBehaviour
 	{
 		if (Triggers != null)
 		{
-			GameTrigger[] triggers = Triggers;
-			foreach (GameTrigger gameTrigger in triggers)
+			foreach (GameTrigger gameTrigger in Triggers)
 			{
-				if ((bool)gameTrigger)
+				if (gameTrigger)
 				{
 					gameTrigger.Triggered += trig_Triggered;
 				}
@@ -72,10 +70,9 @@ public class CutSceneMultiTrigger : MonoBehaviour
 	{
 		if (Triggers != null)
 		{
-			GameTrigger[] triggers = Triggers;
-			foreach (GameTrigger gameTrigger in triggers)
+			foreach (GameTrigger gameTrigger in Triggers)
 			{
-				if ((bool)gameTrigger && !gameTrigger.IsTriggered)
+				if (gameTrigger && !gameTrigger.IsTriggered)
 				{
 					return false;
 				}

@@ -28,8 +28,7 @@ public class DeathtrapDoor : MonoBehaviour
 
 	private void OnCollisionEnter(Collision other)
 	{
-		GameObject gameObject = other.collider.gameObject;
-		if (gameObject.layer == 12)
+		if (other.collider.gameObject.layer == 12)
 		{
 			// A new hit restarts the way back, so an earlier one cannot end it early.
 			StopAllCoroutines();

@@ -86,7 +86,7 @@ public class Dialogue : FsmStateAction {
         timeForNextLine = 0;
         lineIndex = 0;
 
-        if ((bool)DialogPanelController.Instance)
+        if (DialogPanelController.Instance)
         {
             DialogPanelController.Instance.HideDialog();
         }
