@@ -41,8 +41,8 @@ public class ChallengeManager : SingletonMonoBehaviour<ChallengeManager>
 		DontDestroyOnLoad(this.gameObject);
 		
 		// Add all the challenges in the scene to the challenge class
-		Challenge[] britishChallenges = this.GetComponentsInChildren<Challenge>();
-		challenges = new List<Challenge>(britishChallenges);
+		Challenge[] childChallenges = this.GetComponentsInChildren<Challenge>();
+		challenges = new List<Challenge>(childChallenges);
 		
 		// Completed challenges come from the save file as challenge IDs, not ranks.
 		int[] completedChallenges = ProgressionManager.Instance.GetCompletedChallenges(); // load from the save file
