@@ -13,12 +13,12 @@ public class BellChallenge : Challenge
 	{
 		Object[] bells = GameObject.FindObjectsOfType(typeof(Bell));
 		
-		foreach(UnityEngine.Object bob in bells)
+		foreach(UnityEngine.Object bellObject in bells)
 		{
 			// allBells and bellsHit are never cleared, and handlers are never removed, so a
 			// restart adds to the earlier state.
-			allBells.Add((Bell)bob);
-			((Bell)bob).Triggered += new TriggerEvent(onBellTriggered);
+			allBells.Add((Bell)bellObject);
+			((Bell)bellObject).Triggered += new TriggerEvent(onBellTriggered);
 		}
 		
 		base.StartChallenge();

@@ -14,9 +14,9 @@ public class DestroyAllBlocksChallenge : Challenge
 		numBlocks = 0;
 		blocksBroke = 0;
 		Object [] blocks = GameObject.FindObjectsOfType(typeof(BreakableBlock));
-		foreach(UnityEngine.Object bob in blocks)
+		foreach(UnityEngine.Object blockObject in blocks)
 		{
-			((BreakableBlock)bob).Triggered += new TriggerEvent(onBlockBroke);
+			((BreakableBlock)blockObject).Triggered += new TriggerEvent(onBlockBroke);
 			numBlocks++;
 		}
 		base.StartChallenge();
