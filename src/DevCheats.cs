@@ -29,14 +29,14 @@ public class DevCheats : MonoBehaviour {
 
         PlayerPrefs.DeleteAll();
 		// The Set methods read SelectedLevel, so it is changed per level and put back after.
-		LevelName temp = SelectedLevel;
+		LevelName previousLevel = SelectedLevel;
 		
         foreach (Level l in GameManager.Instance.Levels) {
 			SelectedLevel = l.UniqueID;
 			Set0Star();
 			Set0Medal();
 		}
-		SelectedLevel = temp;
+		SelectedLevel = previousLevel;
 	}
 	
 	/// <summary>
@@ -127,25 +127,25 @@ public class DevCheats : MonoBehaviour {
 	void Set1Star() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			// Sets progress to exactly the one star score.
-			temp.UpdateProgress(temp.OneStarScoreRequirement,true);
+			scoreLevel.UpdateProgress(scoreLevel.OneStarScoreRequirement,true);
 		}
 	}
 	
 	void Set2Star() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
-			temp.UpdateProgress(temp.TwoStarScoreRequirement,true);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
+			scoreLevel.UpdateProgress(scoreLevel.TwoStarScoreRequirement,true);
 		}
 	}
 	
 	void Set3Star() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
-			temp.UpdateProgress(temp.ThreeStarScoreRequirement,true);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
+			scoreLevel.UpdateProgress(scoreLevel.ThreeStarScoreRequirement,true);
 		}
 	}
 	
@@ -156,9 +156,9 @@ public class DevCheats : MonoBehaviour {
 	void Set0Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
@@ -173,16 +173,16 @@ public class DevCheats : MonoBehaviour {
 	void Set1Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
             }
 			
             // Challenges are looked up by number, starting from 1.
-            Challenge challenge = ChallengeManager.Instance.GetChallenge(1, temp);
+            Challenge challenge = ChallengeManager.Instance.GetChallenge(1, scoreLevel);
             ChallengeManager.Instance.CompleteChallenge( challenge );
 		}		
 	}
@@ -190,18 +190,18 @@ public class DevCheats : MonoBehaviour {
 	void Set2Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
             }
 			
-            Challenge challenge = ChallengeManager.Instance.GetChallenge(1, temp);
+            Challenge challenge = ChallengeManager.Instance.GetChallenge(1, scoreLevel);
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 2, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 2, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );          
 		}		
 	}
@@ -209,21 +209,21 @@ public class DevCheats : MonoBehaviour {
 	void Set3Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
             }
 			
-            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, temp );
+            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 2, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 2, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );          
             
-            challenge = ChallengeManager.Instance.GetChallenge( 3, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 3, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
 		}		
 	}
@@ -231,24 +231,24 @@ public class DevCheats : MonoBehaviour {
 	void Set4Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
             }
 			
-            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, temp );
+            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 2, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 2, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );          
             
-            challenge = ChallengeManager.Instance.GetChallenge( 3, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 3, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 4, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 4, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
 		}		
 	}
@@ -259,27 +259,27 @@ public class DevCheats : MonoBehaviour {
 	void Set5Medal() {
 		Level l = GameManager.Instance.GetLevel(SelectedLevel);
 		if (l.LevelType == LevelType.StoryLevel) {			
-			ScoreLevel temp = ((ScoreLevel)l);
+			ScoreLevel scoreLevel = ((ScoreLevel)l);
 			
-			var challenges = ChallengeManager.Instance.GetChallenges(temp);
+			var challenges = ChallengeManager.Instance.GetChallenges(scoreLevel);
             foreach (Challenge c in challenges)
             {
                 c.Completed = false;
             }
 			
-            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, temp );
+            Challenge challenge = ChallengeManager.Instance.GetChallenge( 1, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 2, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 2, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );          
             
-            challenge = ChallengeManager.Instance.GetChallenge( 3, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 3, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 4, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 4, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
             
-            challenge = ChallengeManager.Instance.GetChallenge( 5, temp );
+            challenge = ChallengeManager.Instance.GetChallenge( 5, scoreLevel );
             ChallengeManager.Instance.CompleteChallenge( challenge );
 		}		
 	}
