@@ -47,7 +47,7 @@ public class ChallengeCompleteController : UIPanelController<ChallengeCompleteCo
         
         // Clears five slots before marking, so newIcons and CompleteIcons need at least five
         // entries and icons from a previous level don't stay lit.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < ChallengeManager.ChallengesPerLevel; i++)
         {
             newIcons [i].enabled = false;
             CompleteIcons [i].enabled = false;
