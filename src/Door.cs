@@ -33,7 +33,7 @@ public class Door : SingletonMonoBehaviour<Door>
 
 	public void Start()
 	{
-		if ((bool)base.animation)
+		if (base.animation)
 		{
 			anim = base.animation;
 		}
@@ -41,7 +41,7 @@ public class Door : SingletonMonoBehaviour<Door>
 		{
 			anim = GetComponentInChildren<Animation>();
 		}
-		if ((bool)base.collider)
+		if (base.collider)
 		{
 			coll = base.collider;
 		}
@@ -193,28 +193,28 @@ public class Door : SingletonMonoBehaviour<Door>
 
 	private float totalAnimationTime(AnimationClip[] animationClips)
 	{
-		float num = 0f;
+		float totalLength = 0f;
 		foreach (AnimationClip animationClip in animationClips)
 		{
-			num += animationClip.length;
+			totalLength += animationClip.length;
 		}
-		return num;
+		return totalLength;
 	}
 
 	private float timeBetweenAnimations(AnimationClip[] animationClips, float totalTime)
 	{
-		float num = 0f;
+		float totalLength = 0f;
 		foreach (AnimationClip animationClip in animationClips)
 		{
-			num += animationClip.length;
+			totalLength += animationClip.length;
 		}
-		if (num > totalTime)
+		if (totalLength > totalTime)
 		{
 			return 0f;
 		}
 		// Slack is spread evenly after each clip. Clips of 2 seconds in total, 3 of them, over 5
 		// seconds leave 1 second between each.
-		return (totalTime - num) / (float)animationClips.Length;
+		return (totalTime - totalLength) / animationClips.Length;
 	}
 
 	public void StopCoroutines()

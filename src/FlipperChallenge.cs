@@ -16,7 +16,7 @@ public class FlipperChallenge : Challenge
 		// Rebuilt on each start; flippers created later are not added.
 		foreach (Flipper thisFlipper in GameObject.FindObjectsOfType(typeof(Flipper)))
 		{
-			flippers.Add((Flipper)thisFlipper); 
+			flippers.Add(thisFlipper); 
 		}
 
 		base.StartChallenge();
