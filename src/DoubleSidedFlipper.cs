@@ -39,7 +39,7 @@ public class DoubleSidedFlipper : MonoBehaviour
 		// While the plunger is controlled, input is ignored and the motor is released.
 		if (!plunger.IsControlled)
 		{
-			bool flag = false;
+			bool flipperKeyHeld = false;
 			if (GameInput.Instance.FlipperRightDown)
 			{
 				SingletonMonoBehaviour<AudioManager>.Instance.Play(FlipperMoveSoundRight);
@@ -52,25 +52,25 @@ public class DoubleSidedFlipper : MonoBehaviour
 			// later check wins, which is always the negative speed.
 			if (swapDirection && GameInput.Instance.FlipperRight)
 			{
-				flag = true;
+				flipperKeyHeld = true;
 				SetFlipperSpeed(_speed);
 			}
 			if (swapDirection && GameInput.Instance.FlipperLeft)
 			{
-				flag = true;
+				flipperKeyHeld = true;
 				SetFlipperSpeed(-_speed);
 			}
 			if (!swapDirection && GameInput.Instance.FlipperLeft)
 			{
-				flag = true;
+				flipperKeyHeld = true;
 				SetFlipperSpeed(_speed);
 			}
 			if (!swapDirection && GameInput.Instance.FlipperRight)
 			{
-				flag = true;
+				flipperKeyHeld = true;
 				SetFlipperSpeed(-_speed);
 			}
-			if (!flag && _localHinge.useMotor)
+			if (!flipperKeyHeld && _localHinge.useMotor)
 			{
 				RemoveFlipperSpeed();
 			}

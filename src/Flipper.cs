@@ -46,7 +46,7 @@ public class Flipper : MonoBehaviour {
 	public Renderer rendererForIsVisibleCheck;
 	public bool AutomateFlipper;
 	public float flipperTime = 0.5f;
-	bool flipper;
+	bool automatedFlipperUp;
 	
 	public static Flipper LeftFlipperInUse = null;
 	
@@ -87,7 +87,7 @@ public class Flipper : MonoBehaviour {
 	// Called every flipperTime seconds on an automated flipper: flips it up, then down.
 	void toggleBoolean()
 	{
-		flipper = !flipper;
+		automatedFlipperUp = !automatedFlipperUp;
 	}
 	
 	void Update()
@@ -103,7 +103,7 @@ public class Flipper : MonoBehaviour {
 					// An automated flipper sets both the left and right flags. Direction decides
 					// which pair FixedUpdate consumes. Flags are set even when hidden; only the
 					// sound depends on visibility.
-					if(GameInput.Instance.FlipperLeftDown || (flipper && AutomateFlipper))
+					if(GameInput.Instance.FlipperLeftDown || (automatedFlipperUp && AutomateFlipper))
 					{
 						flipper_left_down = true;
 						if(rendererForIsVisibleCheck.isVisible || !rendererForIsVisibleCheck.enabled)
@@ -121,7 +121,7 @@ public class Flipper : MonoBehaviour {
 						}
 					}
 		
-					if(GameInput.Instance.FlipperLeftUp || (!flipper && AutomateFlipper))
+					if(GameInput.Instance.FlipperLeftUp || (!automatedFlipperUp && AutomateFlipper))
 					{
 						flipper_left_up = true;
 						if(rendererForIsVisibleCheck.isVisible || !rendererForIsVisibleCheck.enabled)
@@ -135,7 +135,7 @@ public class Flipper : MonoBehaviour {
 					}
 		
 		
-					if(GameInput.Instance.FlipperRightDown || (flipper && AutomateFlipper))
+					if(GameInput.Instance.FlipperRightDown || (automatedFlipperUp && AutomateFlipper))
 					{
 						flipper_right_down = true;
 						if(rendererForIsVisibleCheck.isVisible || !rendererForIsVisibleCheck.enabled)
@@ -150,7 +150,7 @@ public class Flipper : MonoBehaviour {
 						}
 					}
 		
-					if(GameInput.Instance.FlipperRightUp || (!flipper && AutomateFlipper))
+					if(GameInput.Instance.FlipperRightUp || (!automatedFlipperUp && AutomateFlipper))
 					{
 						flipper_right_up = true;
 						if(rendererForIsVisibleCheck.isVisible || !rendererForIsVisibleCheck.enabled)
@@ -221,7 +221,7 @@ public class Flipper : MonoBehaviour {
 		
 		// If these conditions fail, latched flags persist and are applied once the conditions hold
 		// again.
-		if(!Test && (bool)SingletonMonoBehaviour<HUDController>.Instance && !SingletonMonoBehaviour<HUDController>.Instance.PlungerActive && distanceFromCamera < updateRange)
+		if(!Test && SingletonMonoBehaviour<HUDController>.Instance && !SingletonMonoBehaviour<HUDController>.Instance.PlungerActive && distanceFromCamera < updateRange)
 		{
 			if(!_freezeFlipper)
 			{

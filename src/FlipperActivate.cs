@@ -21,13 +21,13 @@ public float WaitDelay;
 	void FixedUpdate() {
 		if(act==true){
 		flippers = FindObjectsOfType(typeof(Flipper));
-		foreach (Flipper fff in flippers){
-			fff.FlipperUp();
+		foreach (Flipper flipper in flippers){
+			flipper.FlipperUp();
 		}
 		}else{
 			flippers = FindObjectsOfType(typeof(Flipper));
-			foreach (Flipper fff in flippers){
-				fff.FlipperDown();
+			foreach (Flipper flipper in flippers){
+				flipper.FlipperDown();
 		}
 	}
 }
