@@ -139,17 +139,17 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         _levels = chap1.Levels.ToArray();
 
-        List<ScoreLevel> allScoreLevelslevels = new List<ScoreLevel>();
+        List<ScoreLevel> allScoreLevels = new List<ScoreLevel>();
 
         foreach (Level l in _levels)
         {
             if (l.GetType() == typeof(ScoreLevel))
             {
-                allScoreLevelslevels.Add(l as ScoreLevel);
+                allScoreLevels.Add(l as ScoreLevel);
             }
         }
 
-        _scoreLevels = allScoreLevelslevels.ToArray();
+        _scoreLevels = allScoreLevels.ToArray();
 
         // Picks the level whose scene is open now, so starting the game straight from a level
         // scene still sets CurrentLevel.
@@ -160,12 +160,12 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     {
         SocialProvider.Init();
 	
-		string cifDialogTitle = "Please rate this game";
-		string cifDialogMesage = "If you like Momonga, please take a moment to rate this game on the Play Store. It really helps us out!";
+		string reviewDialogTitle = "Please rate this game";
+		string reviewDialogMessage = "If you like Momonga, please take a moment to rate this game on the Play Store. It really helps us out!";
 		
 		// Hands the review prompt its thresholds and text once per launch; the plugin decides
 		// whether it shows.
-		EtceteraAndroid.askForReview(10, 72, 72, cifDialogTitle, cifDialogMesage, false);
+		EtceteraAndroid.askForReview(10, 72, 72, reviewDialogTitle, reviewDialogMessage, false);
     }
 
     void Update()
