@@ -55,7 +55,7 @@ public class HUDController : UIPanelController<HUDController>
     bool fading;
     bool waitingForFade;
     bool showDistance;
-    bool showRoundNumer;
+    bool showRoundNumber;
     int elapsedMinutes = -1;
     int elapsedSeconds = -1;
     int points = -1;
@@ -86,7 +86,7 @@ public class HUDController : UIPanelController<HUDController>
                 updateDistance();
             } else if (showTime) {
                 updateTime();
-            } else if (showRoundNumer) {
+            } else if (showRoundNumber) {
                 updateRoundNumber();
             }
             switch (barType) {
@@ -473,18 +473,18 @@ public class HUDController : UIPanelController<HUDController>
             PlungerPosScreen = Camera.mainCamera.WorldToScreenPoint(p.transform.position);
         }
 
-        Vector3 PlungerPos = Slider.transform.localPosition;
+        Vector3 sliderPosition = Slider.transform.localPosition;
         // A plunger on the left half puts the slider under the left anchor, 150 units inward.
         // Otherwise it goes under the right anchor at -150.
         if (PlungerPosScreen.x < Screen.width / 2.0f) {
             Slider.transform.parent = AnchorLeft.transform;
-            PlungerPos.x = 150f;
+            sliderPosition.x = 150f;
         } else {
             Slider.transform.parent = AnchorRight.transform;
-            PlungerPos.x = -150f;
+            sliderPosition.x = -150f;
         }
         PlungerFlash.Play();
-        Slider.transform.localPosition = PlungerPos;
+        Slider.transform.localPosition = sliderPosition;
         Slider.SetRecursivelyActive(sliderActive);
     }
 
@@ -572,19 +572,19 @@ public class HUDController : UIPanelController<HUDController>
 
     void OnLifeLostEvent()
     {
-        var lifesLeft = InventoryManager.Instance.LivesLeft;
+        var livesLeft = InventoryManager.Instance.LivesLeft;
         // The heart that breaks is the slot whose index equals the lives now left. Going from 3 to
         // 2 lives plays BreakHearts[2]. The length check skips counts that have no slot.
-        if (lifesLeft > 0 )
+        if (livesLeft > 0 )
         {
-            if (lifesLeft < BreakHearts.Length)
+            if (livesLeft < BreakHearts.Length)
             {
-                BreakHearts[lifesLeft].SetRecursivelyActive(true);
-                BreakHearts[lifesLeft].GetComponentInChildren<Animation>().Play();
+                BreakHearts[livesLeft].SetRecursivelyActive(true);
+                BreakHearts[livesLeft].GetComponentInChildren<Animation>().Play();
             }
 
             // At one life left, the normal bar is swapped for the pulsing final heart.
-            if (lifesLeft == 1)
+            if (livesLeft == 1)
             {
                 StartFinalHeartAnim();
             }
@@ -593,13 +593,13 @@ public class HUDController : UIPanelController<HUDController>
 
     void OnCyvitraLifeLost()
     {
-        var lifesLeft = Cyvitra.Instance.LivesLeft;
+        var livesLeft = Cyvitra.Instance.LivesLeft;
 
         // The index is the remaining life count, the same rule as the player hearts.
-        CyvitraBreakHearts[lifesLeft].SetRecursivelyActive(true);
-        CyvitraBreakHearts[lifesLeft].GetComponentInChildren<Animation>().Play();
+        CyvitraBreakHearts[livesLeft].SetRecursivelyActive(true);
+        CyvitraBreakHearts[livesLeft].GetComponentInChildren<Animation>().Play();
 
-        if (lifesLeft == 1)
+        if (livesLeft == 1)
         {
             StartFinalHeartAnimCyvitra();
         }
@@ -895,7 +895,7 @@ public class HUDController : UIPanelController<HUDController>
 
     public void ShowArenaBonusHUD()
     {
-        showRoundNumer = true;
+        showRoundNumber = true;
         TimeBGSprite.spriteName = RoundBGSpriteName;
         showTime = false;
     }
@@ -903,7 +903,7 @@ public class HUDController : UIPanelController<HUDController>
     public void ShowGuachinkoBonusHUD()
     {
         showTime = false;
-        showRoundNumer = true;
+        showRoundNumber = true;
         TimeBGSprite.spriteName = RoundBGSpriteName;
         // The Guachinko mode shows the player's lives with Cyvitra's heart sprite.
         FinalHeart.spriteName = CyvitraHearts.spriteName;
