@@ -20,11 +20,9 @@ public class KutonCollision : MonoBehaviour
         // below reports without that check.
         if (collider.enabled)
         {
-            GameObject col = collision.collider.gameObject;
-            var layer = col.layer;
             // Only contacts with objects on layer 8 are reported, and Kuton receives this object,
             // not the one hit.
-            if (layer == 8)
+            if (collision.collider.gameObject.layer == GameTrigger.MomoLayer)
             {
                 Kuton.Instance.OnCollisionWithMomo(gameObject);
             }
@@ -33,9 +31,7 @@ public class KutonCollision : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        GameObject col = other.gameObject;
-        var layer = col.layer;
-        if (layer == 8)
+        if (other.gameObject.layer == GameTrigger.MomoLayer)
         {
             Kuton.Instance.OnCollisionWithMomo(gameObject);
         }
