@@ -370,18 +370,18 @@ public class LeaderboardsController : SingletonMonoBehaviour<LeaderboardsControl
 	{
 		// Children are collected first because destroying while iterating the transform would
 		// change the enumeration.
-		List<GameObject> temp = new List<GameObject>(HighscoreRowParent.childCount);
+		List<GameObject> oldRows = new List<GameObject>(HighscoreRowParent.childCount);
 		
 		//all Children onder de  highscoreparent zijn de laatste highscores.
 		foreach(Transform ch in HighscoreRowParent)
 		{
 			// The canvas-size object lives under the same parent and must survive clearing.
 			if(ch.name != CanvasSize.name)
-				temp.Add(ch.gameObject);
+				oldRows.Add(ch.gameObject);
 		}
 		
 		// DestroyImmediate so the old rows are gone before new ones are added in the same frame.
-		temp.ForEach( (GameObject ch) => Object.DestroyImmediate(ch) );  // destroy all children.
+		oldRows.ForEach( (GameObject ch) => Object.DestroyImmediate(ch) );  // destroy all children.
 	}
 	
 	void UpdateStatusLabel()

@@ -15,11 +15,11 @@ public class LeftFlipperTargets : Challenge
 	{
 		Triggers = new List<object>();
 		targetCount = 0;
-		object[] tmp = FindObjectsOfType(typeof(Target));
-		object[] tmp2 = FindObjectsOfType(typeof(AnimatedTarget));
+		object[] targets = FindObjectsOfType(typeof(Target));
+		object[] animatedTargets = FindObjectsOfType(typeof(AnimatedTarget));
 		
-		Triggers.AddRange(tmp);
-		Triggers.AddRange(tmp2);
+		Triggers.AddRange(targets);
+		Triggers.AddRange(animatedTargets);
 		
 		foreach (GameTrigger obj in Triggers) {
 			// Both Target and AnimatedTarget objects are subscribed. The list is cast to
