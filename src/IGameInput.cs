@@ -93,9 +93,9 @@ public abstract class IGameInput
     /// These inputs read Unity's key state directly and need no per-frame refresh; unlisted types
     /// return false.
     /// </summary>
-    public bool GetInputFromType(InputType b)
+    public bool GetInputFromType(InputType inputType)
     {
-        switch(b)
+        switch(inputType)
         {
             case InputType.PauseUp:
                 return PauseUp();

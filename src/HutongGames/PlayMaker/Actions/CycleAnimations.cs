@@ -25,7 +25,7 @@ namespace HutongGames.PlayMaker.Actions
 		
 		private float startTime;
 		private AnimationState anim;
-		private int i;
+		private int animationIndex;
 		
 		public override void Reset()
 		{
@@ -43,16 +43,16 @@ namespace HutongGames.PlayMaker.Actions
 			// with duration 0 a new animation starts every frame.
 			if(Time.time - startTime > duration.Value)
 			{
-				DoPlayAnimation(animations[i]);
+				DoPlayAnimation(animations[animationIndex]);
 				// Wraps back to the first entry after the last one, e.g. with three animations the
 				// index runs 0, 1, 2, 0.
-				if(i >= animations.Length-1)
+				if(animationIndex >= animations.Length-1)
 				{
-					i =0;
+					animationIndex =0;
 				}
 				else
 				{
-					i++;
+					animationIndex++;
 				}
 				startTime = Time.time;
 			}
@@ -75,9 +75,9 @@ namespace HutongGames.PlayMaker.Actions
 		
 		public override void OnExit()
 		{
-			// i has already advanced past the animation that was last started, so the one before it
-			// in the cycle is the one playing.
-			StopAnimation(animations[(i + animations.Length - 1) % animations.Length]);
+			// animationIndex has already advanced past the animation that was last started, so the one
+			// before it in the cycle is the one playing.
+			StopAnimation(animations[(animationIndex + animations.Length - 1) % animations.Length]);
 		}
 			
 		
