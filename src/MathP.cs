@@ -54,15 +54,13 @@ public static class MathP
     /// </summary>
     public static Vector2 GetTangentOnAnimCurve(AnimationCurve AC, float T)
     {
-        Vector2 R = new Vector2(); // Resulting Vector
         // The step size cancels out in the normalisation, so only the direction of the result
         // depends on the curve.
         float delta = 0.00001f;
 
         Vector2 A = new Vector2(T - delta, AC.Evaluate(T - delta));
         Vector2 B = new Vector2(T + delta, AC.Evaluate(T + delta));
-        R = B - A;
-        return R.normalized;
+        return (B - A).normalized;
 
 
     }
@@ -73,10 +71,7 @@ public static class MathP
     /// </summary>
     public static Vector2 ReflectVector(Vector2 vector, Vector2 normal)
     {
-        Vector2 Result = new Vector2();
-
-        Result = vector - 2 * Vector2.Dot(vector, normal) * normal;
-        return Result;
+        return vector - 2 * Vector2.Dot(vector, normal) * normal;
     }
 
     /// <summary>

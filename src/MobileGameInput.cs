@@ -212,21 +212,17 @@ public class MobileGameInput : IGameInput
 
     protected override bool PlungerDown()
     {
-        bool result = false;
         float v = Input.GetAxis ("Vertical");
         // A Down is the frame the stick first goes negative, measured against the value UpdateAxis
         // stored, so the edge holds only if UpdateAxis runs after this check.
-        result = Input.GetKeyDown (KeyCode.DownArrow) || (currentVertical >= 0f && v < 0f);
-        return result;
+        return Input.GetKeyDown (KeyCode.DownArrow) || (currentVertical >= 0f && v < 0f);
     }
 
     protected override bool PlungerUp()
     {
-        bool result = false;
         float v = Input.GetAxis ("Vertical");
         // Mirror of PlungerDown: the frame the stick returns to zero or above.
-        result = Input.GetKeyUp (KeyCode.DownArrow) ||  (currentVertical < 0f && v >= 0f);
-        return result;
+        return Input.GetKeyUp (KeyCode.DownArrow) ||  (currentVertical < 0f && v >= 0f);
     }
 
     protected override bool Plunger()

@@ -234,8 +234,7 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
     {
         // Clips are looked up under an Audio folder in Resources; a missing name or a non-clip
         // asset is not caught here.
-        var x = Resources.Load("Audio/" + s);
-        return ((AudioClip)x);
+        return (AudioClip)Resources.Load("Audio/" + s);
     }
 
     /*================================================================================

@@ -158,18 +158,14 @@ public class PcInput : IGameInput
 
     protected override bool PlungerDown()
     {
-        bool result = false;
         float v = Input.GetAxis ("Vertical");
-        result = Input.GetKeyDown (KeyCode.DownArrow) || (currentVertical >= 0f && v < 0f);
-        return result;
+        return Input.GetKeyDown (KeyCode.DownArrow) || (currentVertical >= 0f && v < 0f);
     }
 
     protected override bool PlungerUp()
     {
-        bool result = false;
         float v = Input.GetAxis ("Vertical");
-        result = Input.GetKeyUp (KeyCode.DownArrow) ||  (currentVertical < 0f && v >= 0f);
-        return result;
+        return Input.GetKeyUp (KeyCode.DownArrow) ||  (currentVertical < 0f && v >= 0f);
     }
 
     protected override bool Plunger()
