@@ -32,10 +32,10 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
         ppCache = new Queue<PointsPling>(10);
         for (int i = 0; i < 10; i++)
         {
-            GameObject gameObject = (GameObject)Instantiate(PointsPlingPrefab);
-            gameObject.transform.localScale = new Vector3(PlingScale, PlingScale, PlingScale);
-            gameObject.transform.parent = pool.transform;
-            EnqueuePointsPling(gameObject.GetComponent<PointsPling>());
+            GameObject plingObject = (GameObject)Instantiate(PointsPlingPrefab);
+            plingObject.transform.localScale = new Vector3(PlingScale, PlingScale, PlingScale);
+            plingObject.transform.parent = pool.transform;
+            EnqueuePointsPling(plingObject.GetComponent<PointsPling>());
         }
 
         // Star holders are captured once at Start, so objects spawned later do not count toward
@@ -45,7 +45,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
         allGuards = FindObjectsOfType(typeof(Guard)) as Guard[];
 
         // Highscores are fetched one level at a time; each callback requests the next.
-        retreaveHighscores();
+        retrieveHighscores();
 	}
 
     float _playtime = 0;
@@ -164,7 +164,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
                 
                 // Uses the totals properties rather than the local counts; with no stars at all
                 // the float division gives NaN, whose int cast is undefined.
-                return (int)(((float)TotalStarsPickedUp / (float)TotalStars) * 100); 
+                return (int)(((float)TotalStarsPickedUp / TotalStars) * 100); 
         } 
     }
 
@@ -361,7 +361,7 @@ public class PointsManager : SingletonMonoBehaviour<PointsManager> {
     Dictionary<LevelName, int> highscores;
     private int highScoreUpdateCounter = 0;
 
-    private void retreaveHighscores()
+    private void retrieveHighscores()
     {
         highscores = new Dictionary<LevelName, int>();
         foreach (ScoreLevel sl in GameManager.Instance.ScoreLevels)
