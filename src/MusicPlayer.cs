@@ -57,10 +57,10 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
 	void Start () 
 	{
         //prevent 2 instances
-		var findObjectsOfTypeAll = FindObjectsOfType(typeof(MusicPlayer));
+		var musicPlayers = FindObjectsOfType(typeof(MusicPlayer));
 		// When a scene brings its own copy while the kept player exists, the copy removes itself.
-		if (findObjectsOfTypeAll.Length > 1) {
-			foreach(var n in findObjectsOfTypeAll) 
+		if (musicPlayers.Length > 1) {
+			foreach(var n in musicPlayers) 
 			{ 
 				if (n != this) 
 				{ 
@@ -84,7 +84,7 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
     ================================================================================*/
     public void loadMusic(MusicType type)
     {
-        AudioClip tmp = null;
+        AudioClip clip = null;
 
         if (type == MusicType.LevelMusic)
         {
@@ -105,7 +105,7 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
                 // match the clip stays null and play does nothing.
                 if (l.Scene == GameManager.Instance.CurrentScene)
                 {
-                    tmp = LoadMusicFromResources(l.MusicString);
+                    clip = LoadMusicFromResources(l.MusicString);
                     currentPlayingMusicType = MusicType.LevelMusic;
                     break;
                 }
@@ -114,17 +114,17 @@ public class MusicPlayer : SingletonMonoBehaviour<MusicPlayer> {
 
         if (type == MusicType.Menu)
         {
-            tmp = LoadMusicFromResources(MenuMusicString);
+            clip = LoadMusicFromResources(MenuMusicString);
             currentPlayingMusicType = MusicType.Menu;
         }
 
         // Credits music does not update currentPlayingMusicType, so it keeps the previous type.
         if (type == MusicType.Credits)
         {
-            tmp = LoadMusicFromResources(CreditsMusicString);
+            clip = LoadMusicFromResources(CreditsMusicString);
         }
 
-        play(tmp);
+        play(clip);
     }
 
     public void StopMusic()

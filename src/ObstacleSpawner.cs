@@ -178,15 +178,15 @@ public class ObstacleSpawner : SingletonMonoBehaviour<ObstacleSpawner> {
     void spawnObstacle() {
         // Each obstacle is a new instance rather than pooled, so ObstaclePool is filled but not
         // read here.
-        GameObject newEnemy = (GameObject)Instantiate(ObstaclePrefabs[Random.Range(0, ObstaclePrefabs.Length)]);        //create random obstacle
+        GameObject newObstacle = (GameObject)Instantiate(ObstaclePrefabs[Random.Range(0, ObstaclePrefabs.Length)]);        //create random obstacle
         //position
-        newEnemy.transform.position = momo.transform.position + Vector3.forward * SpawnDepth + Vector3.left * Random.Range(-SpawnWidth, SpawnWidth);
-        Vector3 euler = newEnemy.transform.eulerAngles;
+        newObstacle.transform.position = momo.transform.position + Vector3.forward * SpawnDepth + Vector3.left * Random.Range(-SpawnWidth, SpawnWidth);
+        Vector3 euler = newObstacle.transform.eulerAngles;
         euler.y = Random.Range(0, 360);
-        newEnemy.transform.eulerAngles = euler;
+        newObstacle.transform.eulerAngles = euler;
 
         // Base speed is an integer from 5 to 14, scaled by the current difficulty.
-        newEnemy.GetComponent<Obstacle>().Speed = Random.Range(5, 15) * Difficulty;
-        newEnemy.GetComponent<Obstacle>().Static = false;
+        newObstacle.GetComponent<Obstacle>().Speed = Random.Range(5, 15) * Difficulty;
+        newObstacle.GetComponent<Obstacle>().Static = false;
     }
 }

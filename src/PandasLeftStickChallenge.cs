@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PandasLeftStickChallenge : Challenge
 {
-	bool prefStickLeft;
+	bool prevStickLeft;
 	
 	public override void StartChallenge ()
 	{
@@ -12,7 +12,7 @@ public class PandasLeftStickChallenge : Challenge
 		base.StartChallenge();
 		// Won by default. It fails if the stick is hit while Panda's stick is not on the left.
 		challengeCompleted = true;
-		prefStickLeft = Panda.Instance.StickLeft;
+		prevStickLeft = Panda.Instance.StickLeft;
 	}
 	
 	void onStickHit (GameTrigger trigger, EventArgs args)
@@ -28,10 +28,10 @@ public class PandasLeftStickChallenge : Challenge
 		if (!challengeFailed) {
 			// Shows the update text only when the stick has just moved to the left, not on every
 			// frame it stays there.
-			if (Panda.Instance.StickLeft && !prefStickLeft) {
+			if (Panda.Instance.StickLeft && !prevStickLeft) {
 				SetChallengeText( Formatted_Update_Sentence );
 			}
-			prefStickLeft = Panda.Instance.StickLeft;
+			prevStickLeft = Panda.Instance.StickLeft;
 		}
 		
 		base.UpdateChallenge ();

@@ -87,12 +87,12 @@ public static class PlayerPrefsX {
             // Convert.ToBoolean throws on any piece other than true/false text, including an empty
             // piece.
             string[] strArray = PlayerPrefs.GetString(key).Split(new char[1] { '|' });
-            bool[] banks = new bool[strArray.Length];
+            bool[] boolArray = new bool[strArray.Length];
             for (int count = 0; count < strArray.Length; count++)
             {
-                banks[count] = Convert.ToBoolean(strArray[count]);
+                boolArray[count] = Convert.ToBoolean(strArray[count]);
             }
-            return banks;
+            return boolArray;
         }
         // A missing key gives an empty array, never null.
         return new bool[0];
@@ -166,13 +166,13 @@ public static class PlayerPrefsX {
         if (PlayerPrefs.HasKey(key))
         {
             string[] strArray = PlayerPrefs.GetString(key).Split(new char[1] { '|' });
-            int[] banks = new int[strArray.Length];
+            int[] intArray = new int[strArray.Length];
             for (int count = 0; count < strArray.Length; count++)
             {
                 // Convert.ToInt32 throws on an empty or non-numeric piece.
-                banks[count] = Convert.ToInt32(strArray[count]);
+                intArray[count] = Convert.ToInt32(strArray[count]);
             }
-            return banks;
+            return intArray;
         }
         return new int[0];
     }
@@ -244,12 +244,12 @@ public static class PlayerPrefsX {
         if (PlayerPrefs.HasKey(key))
         {
             string[] strArray = PlayerPrefs.GetString(key).Split(new char[1] { '|' });
-            float[] banks = new float[strArray.Length];
+            float[] floatArray = new float[strArray.Length];
             for (int count = 0; count < strArray.Length; count++)
             {
-                banks[count] = Convert.ToSingle(strArray[count]);
+                floatArray[count] = Convert.ToSingle(strArray[count]);
             }
-            return banks;
+            return floatArray;
         }
         return new float[0];
     }
