@@ -68,12 +68,12 @@ public class NextChallengeController : UIPanelController<NextChallengeController
 		
         // Assumes exactly five challenges per level and that every icon array has at least five
         // entries.
-        for ( int i = 0; i < 5; i++ ) {
+        for ( int i = 0; i < ChallengeManager.ChallengesPerLevel; i++ ) {
             smallIcons[i].atlas = curLevel.ChallengeAtlas;
             smallIcons[i].spriteName = (i + 1).ToString();
         }
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < ChallengeManager.ChallengesPerLevel; i++) {
             newIcons[i].enabled = false;
             CompleteIcons[i].enabled = false;
         }
