@@ -45,7 +45,7 @@ public class UIScoreLevelButtonNgui : UILevelButtonNgui {
 		// Medal bar full width, reached at all five medals.
 		float medalsWidth = 332f;
 		int MedalsUnlocked = 0;
-		int MedalsInTotal = 5;
+		int MedalsInTotal = ChallengeManager.ChallengesPerLevel;
 		
 		MedalsUnlocked = SingletonMonoBehaviour<ChallengeManager>.Instance.GetCompletedChallengesForLevel(scoreLevel).Count;
 		

@@ -162,7 +162,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 		setScoreboost((completedChallenges.Count - 1) * 5);
 		setChallengeVisual(justCompletedChallenge, level);
 
-		for(int i = 0; i < 5; i++){
+		for(int i = 0; i < ChallengeManager.ChallengesPerLevel; i++){
 			smallIcons[i].atlas = level.ChallengeAtlas;
 			smallIcons[i].spriteName = (i + 1).ToString();
 			
@@ -174,8 +174,8 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 
 		yield return new WaitForSeconds(0.5f);
 		// animate in medal
-		CompleteIcons[(int)justCompletedChallenge.Rank - 1].enabled = true;
-		GameObject chalIcon = CompleteIcons[(int)justCompletedChallenge.Rank - 1].gameObject;
+		CompleteIcons[justCompletedChallenge.Rank - 1].enabled = true;
+		GameObject chalIcon = CompleteIcons[justCompletedChallenge.Rank - 1].gameObject;
 		AudioManager.Instance.Play(Medal);
 		
 		MedalIcon.enabled = true;
@@ -193,7 +193,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 		yield return new WaitForSeconds(hideCompletedChallengeDuration);
 		// Rank used as a 0-based index points at the slot after the completed one; GetChallenge is
 		// asked for Rank + 2.
-		int newIconIndex = (int)justCompletedChallenge.Rank ;
+		int newIconIndex = justCompletedChallenge.Rank ;
 		
 		TopMessage.text = newText;
 		Challenge newChallenge = ChallengeManager.Instance.GetChallenge(newIconIndex + 1, level);
@@ -225,7 +225,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 			ChallengeText.text = challenge.Formatted_Description;
 			level.LoadChallengeAtlas();
 			ChallengeIcon.atlas = level.ChallengeAtlas;
-			ChallengeIcon.spriteName = ((int)challenge.Rank  ).ToString();
+			ChallengeIcon.spriteName = challenge.Rank.ToString();
 		} else {
 			ChallengeTitle.text = level.Name;
 			ChallengeText.text = "All challenges completed!";
@@ -469,7 +469,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 				
 				float shownMedals = completedChallenges * (timer/CountTime);
 				// The slider assumes five medals at most, matching the five challenge icons.
-				ChallengeMultiplier.sliderValue = (Mathf.Round(shownMedals))/ 5;
+				ChallengeMultiplier.sliderValue = (Mathf.Round(shownMedals))/ ChallengeManager.ChallengesPerLevel;
 				
 				shownBonusPoints = (int) (bonusPoints * (timer/CountTime) + 0.5f);
 				TotalBonusScoreLabel.text = ((int) (PointsManager.Instance.ChallengeBonusPercentage * (timer/CountTime) + 0.5f)) + " %";
