@@ -11,16 +11,16 @@ public class SlalomChallenge : Challenge
 	
 	public override void StartChallenge ()
 	{
-		GameObject[] bads = GameObject.FindGameObjectsWithTag("Secret Star");
-		foreach (GameObject badBoy in bads) {
-			Star asshole = badBoy.GetComponent<Star>();
-			asshole.Triggered += new TriggerEvent(onStarPickedUp);
+		GameObject[] secretStars = GameObject.FindGameObjectsWithTag("Secret Star");
+		foreach (GameObject starObject in secretStars) {
+			Star star = starObject.GetComponent<Star>();
+			star.Triggered += new TriggerEvent(onStarPickedUp);
 		}
 		
 		GameObject[] secretSlaloms = GameObject.FindGameObjectsWithTag("Slalom Trigger");
-		foreach (GameObject sslalom in secretSlaloms) {
-			PassTroughTrigger sslalomss = sslalom.GetComponent<PassTroughTrigger>();
-			sslalomss.Triggered += new TriggerEvent(onSlalomTargetTriggered);
+		foreach (GameObject slalom in secretSlaloms) {
+			PassTroughTrigger slalomTrigger = slalom.GetComponent<PassTroughTrigger>();
+			slalomTrigger.Triggered += new TriggerEvent(onSlalomTargetTriggered);
 		}
 		numberOfSlaloms = secretSlaloms.Length;
 		numberOfSlalomsDone = 0;

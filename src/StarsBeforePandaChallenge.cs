@@ -19,18 +19,18 @@ public class StarsBeforePandaChallenge : Challenge
 		starsPickedUp = 0;
 		
 		// Get all stage 1 stars.
-		GameObject[] starStages = GameObject.FindGameObjectsWithTag("Stage1 Star");
+		GameObject[] starObjects = GameObject.FindGameObjectsWithTag("Stage1 Star");
 		stage1Stars.Clear();
-		for (int i = 0; i < starStages.Length; i++) {
-			stage1Stars.Add(starStages[i].GetComponent<Star>());
+		for (int i = 0; i < starObjects.Length; i++) {
+			stage1Stars.Add(starObjects[i].GetComponent<Star>());
 			stage1Stars[i].Triggered += onStarCollected;
 		}
 		
 		// Get all stage 2 stars.
-		starStages = GameObject.FindGameObjectsWithTag("Stage2 Star");
+		starObjects = GameObject.FindGameObjectsWithTag("Stage2 Star");
 		stage2Stars.Clear();
-		for (int i = 0; i < starStages.Length; i++) {
-			stage2Stars.Add(starStages[i].GetComponent<Star>());
+		for (int i = 0; i < starObjects.Length; i++) {
+			stage2Stars.Add(starObjects[i].GetComponent<Star>());
 			stage2Stars[i].Triggered += onStarCollected;
 		}
 		
