@@ -390,18 +390,18 @@ public class UICarousel : MonoBehaviour
 	
 	public GameObject LeftOfSelectedObject()
 	{
-		int temp = selectedIndex - 1;
+		int leftIndex = selectedIndex - 1;
 		// Clamped, so the first item is returned for the left of item 0.
-		temp = Mathf.Clamp(temp, 0, itemGOs.Count -1);
-		return itemGOs[temp];
+		leftIndex = Mathf.Clamp(leftIndex, 0, itemGOs.Count -1);
+		return itemGOs[leftIndex];
 	}
 	
 	public GameObject RightOfSelectedObject()
 	{
-		int temp = selectedIndex + 1;
+		int rightIndex = selectedIndex + 1;
 		// Clamped, so the last item is returned for the right of the last item.
-		temp = Mathf.Clamp(temp, 0, itemGOs.Count -1);
-		return itemGOs[temp];
+		rightIndex = Mathf.Clamp(rightIndex, 0, itemGOs.Count -1);
+		return itemGOs[rightIndex];
 	}
 	#endregion
 	

@@ -15,8 +15,8 @@ public class UICarouselScrollingBG : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Pans from 0 to width minus the screen width as the carousel goes from end to end.
-		float temp = Mathf.Lerp(0f, width - CameraAdjusterNGUI.GameWidth, Carousel.normalizedPosition);
-        this.transform.localPosition = originalPosition - new Vector3(temp, 0f, 0f);
+		float offset = Mathf.Lerp(0f, width - CameraAdjusterNGUI.GameWidth, Carousel.normalizedPosition);
+        this.transform.localPosition = originalPosition - new Vector3(offset, 0f, 0f);
 	}
 	
 	void OnDestroy()

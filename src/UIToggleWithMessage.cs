@@ -10,9 +10,9 @@ public class UIToggleWithMessage : UIToggle
     public override int ToggleIntClick()
     {
         // Clamped, so states beyond the message list reuse the last message.
-        int temp = Mathf.Clamp(base.ToggleIntClick(), 0, Messages.Length - 1);
-        createPopUp(Messages[temp]);
-        return temp;
+        int state = Mathf.Clamp(base.ToggleIntClick(), 0, Messages.Length - 1);
+        createPopUp(Messages[state]);
+        return state;
     }
 
 
