@@ -26,14 +26,14 @@ public class QualityTester : MonoBehaviour {
 		// height against 1365. For example, a 1024-wide 4:3 screen gives 0.5, which selects level
 		// 1.
 		if (aspect < 1.5f){
-			float heightScale = (float)Screen.width / designerWidth;
+			float widthScale = (float)Screen.width / designerWidth;
 			
-			if( heightScale > 0.6f )
+			if( widthScale > 0.6f )
 			{
 				QualitySettings.SetQualityLevel(0);
 				Debug.Log(0);
 			}
-			else if( heightScale > 0.3f )
+			else if( widthScale > 0.3f )
 			{
 				QualitySettings.SetQualityLevel(1);
 				Debug.Log(1);
@@ -44,7 +44,7 @@ public class QualityTester : MonoBehaviour {
 				Debug.Log(2);
 			}
 			
-			Debug.Log("Width"+ heightScale);
+			Debug.Log("Width"+ widthScale);
 		}
 		else{
 			float heightScale = (float)Screen.height / designerHeight;

@@ -27,11 +27,11 @@ public class Roulette : MonoBehaviour {
 		StopAllCoroutines();
 		
 		// vary the force with 20%:
-		float blaSpeed = startRotationSpeed + Random.Range(-0.2f * startRotationSpeed, 0.2f * startRotationSpeed);
+		float variedSpeed = startRotationSpeed + Random.Range(-0.2f * startRotationSpeed, 0.2f * startRotationSpeed);
 		// Speed and duration are each varied randomly by up to 20%. For example, a speed of 500
 		// falls between 400 and 600.
-		float blaDuration = spinDuration + Random.Range(-0.2f * spinDuration, 0.2f * spinDuration);
-		StartCoroutine(spin(blaSpeed, blaDuration));
+		float variedDuration = spinDuration + Random.Range(-0.2f * spinDuration, 0.2f * spinDuration);
+		StartCoroutine(spin(variedSpeed, variedDuration));
 	}
 	
 	private IEnumerator spin(float speed, float duration){

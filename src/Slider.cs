@@ -42,8 +42,8 @@ public class Slider : MonoBehaviour
 		spawnObject.transform.localScale = Vector3.one;
 		spawnObject.transform.parent = objectsParent.transform;
 		// starting point for spawn object:
-		float rand = - (objects.Length - 1.0f)/2.0f + index;
-		spawnObject.transform.position = transform.position + rand * blocksize * axis;
+		float offset = - (objects.Length - 1.0f)/2.0f + index;
+		spawnObject.transform.position = transform.position + offset * blocksize * axis;
 		spawnedObjects.Add(spawnObject);
 	}
 	
