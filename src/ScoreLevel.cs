@@ -77,8 +77,7 @@ public class ScoreLevel : Level
         {
             // The path is relative to a Resources folder; if nothing is found the cast yields null
             // and the material stays empty.
-            var resource = Resources.Load("ChallengeAtlasses/" + TextureName);
-            ChallengeAtlas.spriteMaterial.mainTexture = (Texture2D)resource;
+            ChallengeAtlas.spriteMaterial.mainTexture = (Texture2D)Resources.Load("ChallengeAtlasses/" + TextureName);
         }
     }
 

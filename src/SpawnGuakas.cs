@@ -47,8 +47,7 @@ public class SpawnGuakas : MonoBehaviour {
 			// This must match exactly. If waitNrOfFixedUpdate is 0 or less, the counter never
 			// equals it and nothing spawns.
 			if(_counter == waitNrOfFixedUpdate){
-				GameObject mm = _spawnMomo();
-				momos.Add(mm);
+				momos.Add(_spawnMomo());
 				_counter=0;
 			}
 		}

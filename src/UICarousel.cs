@@ -373,9 +373,7 @@ public class UICarousel : MonoBehaviour
 		{
 			// Only the displayed position is clamped. currentPosition keeps the raw overscroll, so
 			// the snap starts from where the finger left it.
-			float position = clampCurve.Evaluate(currentPosition);
-			
-			return position;
+			return clampCurve.Evaluate(currentPosition);
 		}
 		// Until SetItems runs there is no curve, and the carousel stays at its original position.
 		return 0f;

@@ -50,8 +50,7 @@ public class UISlideoutToggle : MonoBehaviour
 		{
 			// ResetItemList looks up a height for every listed item, so all items must be assigned
 			// before Start.
-			Vector3 v = go.GetComponentInChildren<UISprite>().transform.localScale;
-			objectSize.Add(go, v);
+			objectSize.Add(go, go.GetComponentInChildren<UISprite>().transform.localScale);
 		}
 	
 		if (closeOtherSlidoutGroups)
