@@ -13,7 +13,7 @@ public class ProgressionManager : SingletonMonoBehaviour<ProgressionManager> {
     private const string PlayerprefsUnlocksKey = "unlocks";
     private const string PlayerprefsPlayedUnlockAnim = "PlayedUnlockAnim";
     private const string PlayerprefsBeenPlayed = "BeenPlayed";
-    private bool[] lockArray = new bool[levelCount];
+    private bool[] unlockedArray = new bool[levelCount];
     private bool[] PlayedUnlockAnimArray = new bool[levelCount];
     private bool[] BeenPlayedArray = new bool[levelCount];
     #region initalization
@@ -90,7 +90,7 @@ public class ProgressionManager : SingletonMonoBehaviour<ProgressionManager> {
     public void Unlock(LevelName levelID)
     {
         // A true value here means unlocked, the opposite of Level.Locked.
-        lockArray[(int)levelID] = true;
+        unlockedArray[(int)levelID] = true;
         Level l = GameManager.Instance.GetLevel(levelID);
         if (l != null)
         {
@@ -101,7 +101,7 @@ public class ProgressionManager : SingletonMonoBehaviour<ProgressionManager> {
 
     public void Lock(LevelName levelID)
     {
-        lockArray[(int)levelID] = false;
+        unlockedArray[(int)levelID] = false;
         Level l = GameManager.Instance.GetLevel(levelID);
         if (l != null)
         {
@@ -112,20 +112,20 @@ public class ProgressionManager : SingletonMonoBehaviour<ProgressionManager> {
 
     public void saveLocks()
     {
-        PlayerPrefsX.SetBoolArray(PlayerprefsUnlocksKey, lockArray);
+        PlayerPrefsX.SetBoolArray(PlayerprefsUnlocksKey, unlockedArray);
     }
 
     private void loadLocks()
     {
-        lockArray = PlayerPrefsX.GetBoolArray(PlayerprefsUnlocksKey, false, levelCount);
+        unlockedArray = PlayerPrefsX.GetBoolArray(PlayerprefsUnlocksKey, false, levelCount);
         foreach (Level l in GameManager.Instance.Levels)
         {
             if (l.IsFirstLevel)
             {
                 // First levels are always forced unlocked, whatever was saved.
-                lockArray[(int)l.UniqueID] = true;
+                unlockedArray[(int)l.UniqueID] = true;
             }
-            l.Locked = !lockArray[(int)l.UniqueID];
+            l.Locked = !unlockedArray[(int)l.UniqueID];
         }
     }
 
