@@ -192,7 +192,7 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 		ChallengeAnim.Play("ChallengeComplete_ScaleFadeOut");
 		yield return new WaitForSeconds(hideCompletedChallengeDuration);
 		// Rank used as a 0-based index points at the slot after the completed one; GetChallenge is
-		// asked for Rank + 2.
+		// asked for Rank + 1.
 		int newIconIndex = justCompletedChallenge.Rank ;
 		
 		TopMessage.text = newText;
@@ -394,9 +394,9 @@ public class VictoryPanelController : UIPanelController<VictoryPanelController> 
 				// Time runs down while bonus runs up; clamped at zero because timer can exceed
 				// CountTime on the last frame.
 				float shownTime = Mathf.Max(PointsManager.Instance.RemainingTime * (1-(timer/CountTime)), 0);
-				int elapsedMinutes = (int) shownTime/60;
-				int elapsedSeconds = (int) shownTime%60;
-				ScoreMultiplierLabel.text = string.Format("{0:0}:{1:00}", elapsedMinutes, elapsedSeconds);
+				int shownMinutes = (int) shownTime/60;
+				int shownSeconds = (int) shownTime%60;
+				ScoreMultiplierLabel.text = string.Format("{0:0}:{1:00}", shownMinutes, shownSeconds);
         		
 				shownBonusPoints = (int) (bonusPoints * (timer/CountTime) + 0.5f);
 				TotalBonusScoreLabel.text = shownBonusPoints.ToString();
